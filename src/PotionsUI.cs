@@ -5,6 +5,12 @@ public class PotionsUI : MonoBehaviour
     public PotionButtonUI[] m_buttons = null;
 
     bool isInit = false;
+
+    void Start()
+    {
+        Init();
+    }
+
     /// <summary>
     /// Runs once. Button i is bound to potion id i + 1, so the array order must match the potion
     /// ids.

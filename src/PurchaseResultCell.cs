@@ -60,7 +60,7 @@ public class PurchaseResultCell : RHMonoBehaviour
             ItemData iData = ItemTable.GetData(result.ID);
             if (iData)
             {
-                Show(iData.ImageFileName, result.Value);
+                Show(iData.IconFileName, result.Value);
             }
         }
         else if(result.RewardType == RewardType.Potion)

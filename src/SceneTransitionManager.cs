@@ -92,7 +92,7 @@ public class SceneTransitionManager : MonoBehaviour
     /// Entering Awaken, WeaponFactory or Challenge records the last connect time first. With no
     /// showCallback, the default loads the mapped scene and then fades back in.
     /// </summary>
-    public void Show(Scene scene, System.Action showCallback, System.Action HideCallback, bool windEffect = false)
+    public void Show(Scene scene, System.Action showCallback = null, System.Action HideCallback = null, bool windEffect = false)
     {
         switch (scene)
         {
@@ -154,7 +154,7 @@ public class SceneTransitionManager : MonoBehaviour
         }
     }
 
-    public void Hide(System.Action finishedCallback)
+    public void Hide(System.Action finishedCallback = null)
     {
         SMUser.TouchEnabled = true;
         m_callback = finishedCallback;

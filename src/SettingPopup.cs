@@ -62,7 +62,7 @@ public class SettingPopup : PopupUI
         {
             // The language toggle's button order must match the LangPack.LangType enum values,
             // because the index is cast directly in both directions.
-            m_langButtons.SetSelectIndex((int)LangPack.langCode);
+            m_langButtons.SetSelectIndex((int)LangPack.langType);
             m_langButtons.OnChange = (index) =>
             {
                 LangPack.ChangeLangType((LangPack.LangType)index);

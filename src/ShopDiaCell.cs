@@ -8,7 +8,7 @@ public class ShopDiaCell : AbstractShopCell
     public UILabel m_tagLabel;
     public UILabel m_valueLabel;
 
-    public void Refresh()
+    public override void Refresh()
     {
         _SetLayout();
     }

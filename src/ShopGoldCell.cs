@@ -11,7 +11,7 @@ public class ShopGoldCell : AbstractShopCell
 	public UILabel m_valueLabel;
 	public TimerUI m_timerUI;
 
-	public void Refresh() {
+	public override void Refresh() {
 		_SetLayout();
 	}
 

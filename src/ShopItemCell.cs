@@ -25,7 +25,7 @@ public class ShopItemCell : AbstractShopCell
 		}
 	}
 
-	public void Refresh() {
+	public override void Refresh() {
 		_SetLayout();
 	}
 

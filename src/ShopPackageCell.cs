@@ -41,7 +41,7 @@ public class ShopPackageCell : AbstractShopCell
 			// NoAds and AttackSpeed packages are one-time purchases, so the count is only 0 or 1
 			// and the button is disabled once owned.
 			int purchaseCount = 0;
-			if (Data.extraType == ShopData.ExtraType.NoAds) {
+			if (Data.extraType == ShopData.ExtraType.Noads) {
 				purchaseCount = SMUser.Instance.Noads ? 1 : 0;
 			}
 			else if(Data.extraType == ShopData.ExtraType.AttackSpeed) {

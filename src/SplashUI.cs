@@ -49,7 +49,7 @@ public class SplashUI : MonoBehaviour
 	// Use this for initialization
 	public void Start ()
 	{
-		if (Config.store == Config.GoodStore.Google)
+		if (Config.store == Config.Store.googlePlay)
 		{
 			// The logo sequence is scheduled one second after the movie call instead of starting
 			// at once.

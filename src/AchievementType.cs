@@ -1,0 +1,9 @@
+/// <summary>
+/// What an achievement counts.
+/// </summary>
+public enum AchievementType
+{
+    TowerClear,
+    WeaponEnchant,
+    WeaponEnchantFail,
+}

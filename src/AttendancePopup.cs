@@ -1,0 +1,6 @@
+/// <summary>
+/// Attendance popup, opened when an attendance reward is due; its prefab holds the content.
+/// </summary>
+public class AttendancePopup : PopupUI
+{
+}

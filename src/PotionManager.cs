@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using UnityEngine;
+using MiniJSON;
+
+/// <summary>
+/// The player's potions, one Potion per PotionTable row, saved as one list under
+/// SAVE_POTION_KEY. OnChangePotion receives the id of every potion that changes.
+/// </summary>
+public class PotionManager : DH_Singleton<PotionManager>
+{
+    public System.Action<int> OnChangePotion;
+
+    private Dictionary<int, Potion> m_potions = new Dictionary<int, Potion>();
+
+    /// <summary>
+    /// Rebuilds the potions empty from the table; LoadPotion then restores the saved ones.
+    /// </summary>
+    public void Init()
+    {
+        m_potions.Clear();
+        foreach (PotionData data in PotionTable.Datas)
+        {
+            m_potions.Add(data.id, new Potion(data));
+        }
+    }
+
+    public void LoadPotion()
+    {
+        string save_json = PlayerPrefs.GetString(Config.SAVE_POTION_KEY, string.Empty);
+        if (0 < save_json.Length)
+        {
+            save_json = Util.Decrypt(save_json);
+            List<object> saveDicts = Json.Deserialize(save_json) as List<object>;
+            if (saveDicts != null)
+            {
+                foreach (Dictionary<string, object> elem in saveDicts)
+                {
+                    Potion potion = new Potion(elem);
+                    m_potions[potion.Data.id] = potion;
+                }
+            }
+        }
+    }
+
+    public void SavePotion()
+    {
+        List<Dictionary<string, object>> saveData = new List<Dictionary<string, object>>();
+        foreach (KeyValuePair<int, Potion> pair in m_potions)
+        {
+            saveData.Add(pair.Value.GetSaveData());
+        }
+
+        string save_json = Json.Serialize(saveData);
+        PlayerPrefs.SetString(Config.SAVE_POTION_KEY, Util.Encrypt(save_json));
+    }
+
+    /// <summary>
+    /// Saves and tells the listener which potion changed.
+    /// </summary>
+    public void ChangePotion(int id)
+    {
+        SavePotion();
+        if (OnChangePotion != null)
+        {
+            OnChangePotion(id);
+        }
+    }
+
+    /// <summary>
+    /// The potion of that id, made on first need (a first run adds potions before Init), or
+    /// null when the table has no such potion.
+    /// </summary>
+    public Potion GetPotion(int id)
+    {
+        if (!m_potions.ContainsKey(id))
+        {
+            PotionData data = PotionTable.GetData(id);
+            if (!data)
+            {
+                return null;
+            }
+            m_potions.Add(id, new Potion(data));
+        }
+        return m_potions[id];
+    }
+
+    public void AddPotion(int id, int count)
+    {
+        Potion potion = GetPotion(id);
+        if (potion)
+        {
+            potion.Add(count);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// What a weapon skill raises.
+/// </summary>
+public enum SkillType
+{
+    Attack,
+    Critical,
+}

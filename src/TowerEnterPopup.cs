@@ -1,0 +1,6 @@
+/// <summary>
+/// Tower entry popup; the back key leaves it for the Lobby (UIManager).
+/// </summary>
+public class TowerEnterPopup : PopupUI
+{
+}

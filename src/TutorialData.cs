@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A tutorial step: a touch guide pointing at what to tap, or a button guide read and closed with
+/// its button. SaveID, when positive, is the step a restart resumes at once this one is done.
+/// descript is the guide's text.
+/// </summary>
+public class TutorialData : TableRow
+{
+    public enum Type
+    {
+        TouchTutorial,
+        ButtonTutorial,
+    }
+
+    public Type type;
+    public int SaveID;
+    private string m_descKey;
+
+    public TutorialData(Dictionary<string, object> row) : base(row)
+    {
+        type = Enum<Type>("type");
+        SaveID = Int("SaveID");
+        m_descKey = Str("descript");
+    }
+
+    public string descript
+    {
+        get { return LangPack.Get(m_descKey); }
+    }
+}

@@ -1,0 +1,3 @@
+public class TutorialTable : Table<TutorialData>
+{
+}

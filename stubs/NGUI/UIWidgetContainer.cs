@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UIWidgetContainer: the base of grids and progress bars.
+using UnityEngine;
+
+public class UIWidgetContainer : MonoBehaviour
+{
+}

@@ -1,0 +1,5 @@
+// Stand-in for Ultimate Mobile's leaderboard collection type.
+public enum UM_CollectionType
+{
+    PUBLIC,
+}

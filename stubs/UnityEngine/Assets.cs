@@ -1,0 +1,72 @@
+// Stand-in for Unity's asset types: blank textures, sprites, materials, audio clips and text assets (no image or sound data).
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+    }
+
+    public class Texture : Object
+    {
+        public int width { get; protected set; }
+        public int height { get; protected set; }
+    }
+
+    public sealed class Texture2D : Texture
+    {
+        public Texture2D()
+        {
+        }
+
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+    }
+
+    public sealed class Sprite : Object
+    {
+        private Texture2D m_texture;
+
+        public Texture2D texture
+        {
+            get { return m_texture; }
+        }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            Sprite sprite = new Sprite();
+            sprite.m_texture = texture;
+            sprite.name = texture.name;
+            return sprite;
+        }
+    }
+
+    public class Material : Object
+    {
+    }
+
+    public sealed class AudioClip : Object
+    {
+    }
+
+    public class TextAsset : Object
+    {
+        private readonly string m_text;
+
+        public TextAsset()
+        {
+            m_text = "";
+        }
+
+        public TextAsset(string text)
+        {
+            m_text = text;
+        }
+
+        public string text
+        {
+            get { return m_text; }
+        }
+    }
+}

@@ -1,0 +1,236 @@
+// Stand-in for UnityEngine.GameObject: a named node holding a Transform and components; activation drives the lifecycle.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> m_components = new List<Component>();
+        internal Transform m_transform;
+        internal bool m_activeSelf = true;
+        internal bool m_isAsset;
+        internal bool m_dying;
+        internal bool m_dontDestroyOnLoad;
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        /// <summary>
+        /// A new object is live in the scene, unless it is made while a prefab is built (Host.RegisterPrefab).
+        /// </summary>
+        public GameObject(string name)
+        {
+            this.name = name;
+            m_isAsset = Engine.assetBuild > 0;
+            m_transform = new Transform();
+            m_transform.m_gameObject = this;
+            m_components.Add(m_transform);
+            if (!m_isAsset)
+                Engine.objects.Add(this);
+        }
+
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
+        public Transform transform
+        {
+            get { return m_transform; }
+        }
+
+        public bool activeSelf
+        {
+            get { return m_activeSelf; }
+        }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                Transform parent = m_transform.m_parent;
+                return m_activeSelf && (parent is null || parent.m_gameObject.activeInHierarchy);
+            }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (m_activeSelf == value)
+                return;
+            m_activeSelf = value;
+            Engine.SyncTree(this);
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        /// <summary>
+        /// Adds the components named by [RequireComponent] first, then the component; it wakes at
+        /// once when the object is active (unless a scene or a clone is being built).
+        /// </summary>
+        public Component AddComponent(Type componentType)
+        {
+            foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (Type required in require.m_types)
+                {
+                    if (GetComponent(required) is null)
+                        AddComponent(required);
+                }
+            }
+            Component component = AddComponentRaw(componentType);
+            Serializer.FillEmpty(component);
+            if (component is MonoBehaviour mb)
+                Engine.Sync(mb);
+            return component;
+        }
+
+        internal Component AddComponentRaw(Type componentType)
+        {
+            Component component = (Component)Activator.CreateInstance(componentType, true);
+            component.m_gameObject = this;
+            m_components.Add(component);
+            if (!m_isAsset && component is MonoBehaviour mb)
+                Engine.behaviours.Add(mb);
+            return component;
+        }
+
+        public T GetComponent<T>()
+        {
+            foreach (Component c in m_components)
+            {
+                if (c is T found && !c.m_destroyed)
+                    return found;
+            }
+            return default(T);
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in m_components)
+            {
+                if (type.IsInstanceOfType(c) && !c.m_destroyed)
+                    return c;
+            }
+            return null;
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return GetComponentInChildren<T>(false);
+        }
+
+        /// <summary>
+        /// Depth first from this object; inactive objects are skipped unless includeInactive.
+        /// </summary>
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            List<T> found = new List<T>();
+            Collect(found, includeInactive, true);
+            return found.Count > 0 ? found[0] : default(T);
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return GetComponentsInChildren<T>(false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> found = new List<T>();
+            Collect(found, includeInactive, false);
+            return found.ToArray();
+        }
+
+        private bool Collect<T>(List<T> found, bool includeInactive, bool firstOnly)
+        {
+            if (!includeInactive && !activeInHierarchy)
+                return false;
+            foreach (Component c in m_components)
+            {
+                if (c is T item && !c.m_destroyed)
+                {
+                    found.Add(item);
+                    if (firstOnly)
+                        return true;
+                }
+            }
+            foreach (Transform child in m_transform.m_children)
+            {
+                if (child.m_gameObject.Collect(found, includeInactive, firstOnly) && firstOnly)
+                    return true;
+            }
+            return false;
+        }
+
+        public void SendMessage(string methodName)
+        {
+            Message(methodName, null, false, SendMessageOptions.RequireReceiver, false);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            Message(methodName, value, true, SendMessageOptions.RequireReceiver, false);
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            Message(methodName, null, false, options, false);
+        }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            Message(methodName, value, true, options, false);
+        }
+
+        public void BroadcastMessage(string methodName)
+        {
+            Message(methodName, null, false, SendMessageOptions.RequireReceiver, true);
+        }
+
+        public void BroadcastMessage(string methodName, object value)
+        {
+            Message(methodName, value, true, SendMessageOptions.RequireReceiver, true);
+        }
+
+        public void BroadcastMessage(string methodName, SendMessageOptions options)
+        {
+            Message(methodName, null, false, options, true);
+        }
+
+        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+        {
+            Message(methodName, value, true, options, true);
+        }
+
+        // Calls the method on every script of this object (and of its children when broadcasting),
+        // whatever its access; inactive objects get no messages.
+        private void Message(string methodName, object value, bool hasValue, SendMessageOptions options, bool broadcast)
+        {
+            if (!Deliver(methodName, value, hasValue, broadcast) && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        private bool Deliver(string methodName, object value, bool hasValue, bool broadcast)
+        {
+            if (!activeInHierarchy)
+                return false;
+            bool received = false;
+            foreach (Component c in m_components.ToArray())
+            {
+                if (c is MonoBehaviour mb && !mb.m_destroyed)
+                    received |= Engine.Send(mb, methodName, value, hasValue);
+            }
+            if (broadcast)
+            {
+                foreach (Transform child in m_transform.m_children.ToArray())
+                    received |= child.m_gameObject.Deliver(methodName, value, hasValue, true);
+            }
+            return received;
+        }
+    }
+}
