@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The game keeps its state in statics (singletons, PopupUI.popupStack, PlayerPrefs): one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a clean Host and its own empty PlayerPrefs folder.
+/// </summary>
+public abstract class GameTest
+{
+    protected GameTest()
+    {
+        Host.Reset();
+        string dir = Path.Combine(Path.GetTempPath(), "game-tests", GetType().Name + "-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+        SMUser.TouchEnabled = true;
+        SMUser.isShowAd = false;
+        LangPack.LoadLocalTable("Langs");
+    }
+
+    /// <summary>
+    /// Loads the tables and the profile, as TitleUI does after the tap.
+    /// </summary>
+    protected static void Login()
+    {
+        SMUser.LoadStaticData();
+        SMUser.Instance.LoadDatas();
+    }
+
+    /// <summary>
+    /// Loads a scene that the builder fills, as the engine loads one made in its editor; the UI
+    /// root that popups open under is built first.
+    /// </summary>
+    protected static void LoadScene(string name, Action builder = null)
+    {
+        Host.RegisterScene(name, () =>
+        {
+            var ui = new GameObject("UIManager").AddComponent<UIManager>();
+            ui.uiRoot = ui.gameObject.AddComponent<UIRoot>();
+            ui.uiCamera = new GameObject("UICamera").AddComponent<Camera>();
+            ui.BackGround = new GameObject("BackGround");
+            ui.ManualWidth = 1136;
+            ui.ManualHeight = 640;
+            if (builder != null)
+                builder();
+        });
+        SceneManager.LoadScene(name);
+    }
+
+    /// <summary>
+    /// A component on a new object, as a scene or prefab would hold it.
+    /// </summary>
+    protected static T Make<T>(string name = null) where T : Component
+    {
+        return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+    }
+}
