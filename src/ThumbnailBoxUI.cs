@@ -24,6 +24,7 @@ public class ThumbnailBoxUI : UI_Singleton<ThumbnailBoxUI>
                 }
             }
         };
+        Refresh();
 	}
 
     public override void Refresh()
