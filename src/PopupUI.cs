@@ -18,8 +18,6 @@ public class PopupUI : MonoBehaviour
     public bool isAndroidBackButtonClose = true;
     public System.Action onDestoryCallback;
 
-    protected PopupType m_popupType;
-    protected PopupData m_popupData;
     protected System.Action m_okAction;
     protected System.Action m_cancelAction;
 
@@ -68,8 +66,6 @@ public class PopupUI : MonoBehaviour
 
     public virtual void SetPopupInfo(PopupType popupType, PopupData popupData, System.Action okAction = null, System.Action cancelAction = null, object param = null)
     {
-        m_popupType = popupType;
-        m_popupData = popupData;
         m_okAction = okAction;
         m_cancelAction = cancelAction;
     }

@@ -67,25 +67,22 @@ public class PotionManager : DH_Singleton<PotionManager>
     }
 
     /// <summary>
-    /// The potion of that id, made on first need (a first run adds potions before Init), or
-    /// null when the table has no such potion.
+    /// The potion of that id, or null when the table has no such potion.
     /// </summary>
     public Potion GetPotion(int id)
     {
-        if (!m_potions.ContainsKey(id))
-        {
-            PotionData data = PotionTable.GetData(id);
-            if (!data)
-            {
-                return null;
-            }
-            m_potions.Add(id, new Potion(data));
-        }
-        return m_potions[id];
+        Potion potion;
+        m_potions.TryGetValue(id, out potion);
+        return potion;
     }
 
     public void AddPotion(int id, int count)
     {
+        // A first run adds potions before Init: with nothing saved they start from the table.
+        if (!PlayerPrefs.HasKey(Config.SAVE_POTION_KEY))
+        {
+            Init();
+        }
         Potion potion = GetPotion(id);
         if (potion)
         {

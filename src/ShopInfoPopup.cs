@@ -73,8 +73,8 @@ public class ShopInfoPopup : PopupUI
 
             int count = 0;
             // count is 1 once the matching one-time purchase is owned, and then the buy button is
-            // disabled; the ExtraType.None case is checked against Noads.
-            if (Data.extraType == ShopData.ExtraType.None)
+            // disabled; a package without an extra type stays on sale.
+            if (Data.extraType == ShopData.ExtraType.Noads)
             {
                 count = SMUser.Instance.Noads ? 1 : 0;
             }

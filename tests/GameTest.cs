@@ -19,6 +19,10 @@ public abstract class GameTest
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
         SMUser.TouchEnabled = true;
         SMUser.isShowAd = false;
+        SMUser.IsLogin = false;
+        SMUser.AutoAttack = false;
+        Config.store = Config.Store.googlePlay;
+        CommonIndicatorManager.Hide();
         LangPack.LoadLocalTable("Langs");
     }
 

@@ -71,7 +71,7 @@ public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceM
         Debug.Log(string.Format("Leaderboard {0}: {1}", leaderboardId, score != null ? score.LongScore.ToString() : "no score"));
     }
 
-    private UM_Leaderboard GetLeaderboard(string leaderboardId)
+    public UM_Leaderboard GetLeaderboard(string leaderboardId)
     {
         UM_Leaderboard leaderboard;
         if (!m_leaderboards.TryGetValue(leaderboardId, out leaderboard))
