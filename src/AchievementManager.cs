@@ -71,6 +71,14 @@ public class AchievementManager : DH_Singleton<AchievementManager>
     }
 
     /// <summary>
+    /// The achievement of that table id, or null.
+    /// </summary>
+    public Achievement GetAchievement(int id)
+    {
+        return m_achievements.Find(achievement => achievement.Data.id == id);
+    }
+
+    /// <summary>
     /// Adds v to every achievement that counts this type, then saves.
     /// </summary>
     public void AddAchievementValue(AchievementType type, int v)

@@ -1044,7 +1044,7 @@ public class SMUser : Nullable
 		saveData.Add("SAVE_TUTORIAL_KEY", PlayerPrefs.GetInt(Config.SAVE_TUTORIAL_KEY));
 		saveData.Add("SAVE_TUTORIAL_MAKE_WEAPON_KEY", PlayerPrefs.GetInt(Config.SAVE_TUTORIAL_MAKE_WEAPON_KEY));
 		saveData.Add("SAVE_TUTORIAL_TOWER_MOVE_KEY", PlayerPrefs.GetInt(Config.SAVE_TUTORIAL_TOWER_MOVE_KEY));
-		saveData.Add("SAVE_UNIQUE_KEY", PlayerPrefs.GetString(Config.SAVE_UNIQUE_KEY));
+		saveData.Add("SAVE_UNIQUE_KEY", PlayerPrefs.GetInt(Config.SAVE_UNIQUE_KEY));
 
 		return Json.Serialize(saveData);
 	}
@@ -1106,7 +1106,7 @@ public class SMUser : Nullable
 
 			if (dataDicts.ContainsKey("SAVE_UNIQUE_KEY"))
 			{
-				PlayerPrefs.SetString(Config.SAVE_UNIQUE_KEY, (string)dataDicts["SAVE_UNIQUE_KEY"]);
+				PlayerPrefs.SetInt(Config.SAVE_UNIQUE_KEY, (int)((long)dataDicts["SAVE_UNIQUE_KEY"]));
 			}
 		}
 	}
