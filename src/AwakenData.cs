@@ -17,8 +17,6 @@ public class AwakenData : TableRow
     public long TotalHP;
     public float TotalCriticalDamage;
     public float TotalCriticalRate;
-    private string m_nameKey;
-    private string m_descKey;
 
     public AwakenData(Dictionary<string, object> row) : base(row)
     {
@@ -33,17 +31,15 @@ public class AwakenData : TableRow
         TotalHP = Long("TotalHP");
         TotalCriticalDamage = Float("TotalCriticalDamage");
         TotalCriticalRate = Float("TotalCriticalRate");
-        m_nameKey = Str("name");
-        m_descKey = Str("descript");
     }
 
     public string name
     {
-        get { return LangPack.Get(m_nameKey); }
+        get { return Text("name"); }
     }
 
     public string descript
     {
-        get { return LangPack.Get(m_descKey); }
+        get { return Text("descript"); }
     }
 }

@@ -8,17 +8,15 @@ public class ItemData : TableRow
 {
     public string IconFileName;
     public Color BgColor;
-    private string m_nameKey;
 
     public ItemData(Dictionary<string, object> row) : base(row)
     {
         IconFileName = Str("IconFileName");
         BgColor = ColorOf("BgColor");
-        m_nameKey = Str("name");
     }
 
     public string name
     {
-        get { return LangPack.Get(m_nameKey); }
+        get { return Text("name"); }
     }
 }

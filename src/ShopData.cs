@@ -47,9 +47,6 @@ public class ShopData : TableRow
     public float[] RewardRates;
     public string inappID;
     public string oneInappID;
-    private string m_nameKey;
-    private string m_rewardTextKey;
-    private string m_tagTextKey;
 
     public ShopData(Dictionary<string, object> row) : base(row)
     {
@@ -66,19 +63,16 @@ public class ShopData : TableRow
         RewardRates = Floats("RewardRates");
         inappID = Str("inappID");
         oneInappID = Str("oneInappID");
-        m_nameKey = Str("name");
-        m_rewardTextKey = Str("RewardText");
-        m_tagTextKey = Str("TagText");
     }
 
     public string name
     {
-        get { return LangPack.Get(m_nameKey); }
+        get { return Text("name"); }
     }
 
     public string RewardText
     {
-        get { return LangPack.Get(m_rewardTextKey); }
+        get { return Text("RewardText"); }
     }
 
     /// <summary>
@@ -86,6 +80,6 @@ public class ShopData : TableRow
     /// </summary>
     public string TagText
     {
-        get { return LangPack.Get(m_tagTextKey); }
+        get { return Text("TagText"); }
     }
 }

@@ -8,17 +8,15 @@ public class SkillData : TableRow
 {
     public SkillType skillType;
     public Lorneren.Operator Operator;
-    private string m_descKey;
 
     public SkillData(Dictionary<string, object> row) : base(row)
     {
         skillType = Enum<SkillType>("skillType");
         Operator = Enum<Lorneren.Operator>("Operator");
-        m_descKey = Str("descript");
     }
 
     public string descript
     {
-        get { return LangPack.Get(m_descKey); }
+        get { return Text("descript"); }
     }
 }

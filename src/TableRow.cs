@@ -39,6 +39,14 @@ public class TableRow : Nullable
         return m_row.ContainsKey(key) ? (string)m_row[key] : string.Empty;
     }
 
+    /// <summary>
+    /// The text of the language key in that column, in the current language.
+    /// </summary>
+    protected string Text(string key)
+    {
+        return LangPack.Get(Str(key));
+    }
+
     protected E Enum<E>(string key) where E : struct
     {
         return m_row.ContainsKey(key) ? Util.Parse<E>((string)m_row[key]) : default(E);

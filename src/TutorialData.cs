@@ -15,17 +15,15 @@ public class TutorialData : TableRow
 
     public Type type;
     public int SaveID;
-    private string m_descKey;
 
     public TutorialData(Dictionary<string, object> row) : base(row)
     {
         type = Enum<Type>("type");
         SaveID = Int("SaveID");
-        m_descKey = Str("descript");
     }
 
     public string descript
     {
-        get { return LangPack.Get(m_descKey); }
+        get { return Text("descript"); }
     }
 }

@@ -26,7 +26,6 @@ public class UnitData : TableRow
     public int RewardGold;
     public int BoxID;
     public float BoxDropRate;
-    private string m_nameKey;
 
     public UnitData(Dictionary<string, object> row) : base(row)
     {
@@ -42,12 +41,11 @@ public class UnitData : TableRow
         RewardGold = Int("RewardGold");
         BoxID = Int("BoxID");
         BoxDropRate = Float("BoxDropRate");
-        m_nameKey = Str("name");
     }
 
     public string name
     {
-        get { return LangPack.Get(m_nameKey); }
+        get { return Text("name"); }
     }
 
     /// <summary>

@@ -30,8 +30,6 @@ public class WeaponData : TableRow
     public float CollectBuffValue;
     public int EnchantBuffID;
     public float EnchantBuffValue;
-    private string m_nameKey;
-    private string m_descKey;
 
     public WeaponData(Dictionary<string, object> row) : base(row)
     {
@@ -56,18 +54,16 @@ public class WeaponData : TableRow
         CollectBuffValue = Float("CollectBuffValue");
         EnchantBuffID = Int("EnchantBuffID");
         EnchantBuffValue = Float("EnchantBuffValue");
-        m_nameKey = Str("name");
-        m_descKey = Str("descript");
     }
 
     public string name
     {
-        get { return LangPack.Get(m_nameKey); }
+        get { return Text("name"); }
     }
 
     public string descript
     {
-        get { return LangPack.Get(m_descKey); }
+        get { return Text("descript"); }
     }
 
     /// <summary>
