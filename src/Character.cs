@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The player's character: its row, its awakening level, its stat enchant levels and the weapon
-/// it holds. Its stats add the row, the awakening's totals and the weapon with its skills; an
-/// additive skill adds its value, a multiplying one raises attack by its fraction.
+/// it holds. Its stats add the row, the awakening's totals, the enchant rows of its levels and
+/// the weapon with its skills; an additive skill adds its value, a multiplying one raises attack by
+/// its fraction.
 /// </summary>
 public class Character : Nullable
 {
@@ -97,7 +98,8 @@ public class Character : Nullable
         get
         {
             AwakenData awaken = AwakenData;
-            float attack = m_data.Attack + (awaken ? awaken.TotalAttack : 0);
+            EnchantData enchant = EnchantTable.GetData(AttackEnchant);
+            float attack = m_data.Attack + (awaken ? awaken.TotalAttack : 0) + (enchant ? enchant.Attack : 0);
             float rate = 1f;
             if (m_equipWeapon)
             {
@@ -116,7 +118,8 @@ public class Character : Nullable
         get
         {
             AwakenData awaken = AwakenData;
-            float speed = m_data.AttackSpeed + (awaken ? awaken.TotalAttackSpeed : 0f);
+            EnchantData enchant = EnchantTable.GetData(AttackSpeedEnchant);
+            float speed = m_data.AttackSpeed + (awaken ? awaken.TotalAttackSpeed : 0f) + (enchant ? enchant.AttackSpeed : 0f);
             if (m_equipWeapon)
             {
                 speed += m_equipWeapon.AttackSpeed;
@@ -130,7 +133,8 @@ public class Character : Nullable
         get
         {
             AwakenData awaken = AwakenData;
-            long hp = m_data.HP + (awaken ? awaken.TotalHP : 0);
+            EnchantData enchant = EnchantTable.GetData(HPEnchant);
+            long hp = m_data.HP + (awaken ? awaken.TotalHP : 0) + (enchant ? enchant.HP : 0);
             if (m_equipWeapon)
             {
                 hp += m_equipWeapon.HP;
@@ -147,7 +151,8 @@ public class Character : Nullable
         get
         {
             AwakenData awaken = AwakenData;
-            float damage = m_data.CriticalDamage + (awaken ? awaken.TotalCriticalDamage : 0f);
+            EnchantData enchant = EnchantTable.GetData(CriticalDamageEnchant);
+            float damage = m_data.CriticalDamage + (awaken ? awaken.TotalCriticalDamage : 0f) + (enchant ? enchant.CriticalDamage : 0f);
             if (m_equipWeapon)
             {
                 damage += m_equipWeapon.CriticalDamage;
@@ -164,7 +169,8 @@ public class Character : Nullable
         get
         {
             AwakenData awaken = AwakenData;
-            float rate = m_data.CriticalRate + (awaken ? awaken.TotalCriticalRate : 0f);
+            EnchantData enchant = EnchantTable.GetData(CriticalRateEnchant);
+            float rate = m_data.CriticalRate + (awaken ? awaken.TotalCriticalRate : 0f) + (enchant ? enchant.CriticalRate : 0f);
             if (m_equipWeapon)
             {
                 rate += m_equipWeapon.CriticalRate + m_equipWeapon.GetSkillValue(SkillType.Critical, Lorneren.Operator.Adds);

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The character's stat enchant levels. The game loads it with the others; no code reads its rows beyond their id.
+/// The character's stat enchants: the row of a level holds what that level adds to each stat.
 /// </summary>
 public class EnchantTable : Table<EnchantData>
 {
@@ -9,7 +9,18 @@ public class EnchantTable : Table<EnchantData>
 
 public class EnchantData : TableRow
 {
+    public long Attack;
+    public float AttackSpeed;
+    public long HP;
+    public float CriticalDamage;
+    public float CriticalRate;
+
     public EnchantData(Dictionary<string, object> row) : base(row)
     {
+        Attack = Long("Attack");
+        AttackSpeed = Float("AttackSpeed");
+        HP = Long("HP");
+        CriticalDamage = Float("CriticalDamage");
+        CriticalRate = Float("CriticalRate");
     }
 }

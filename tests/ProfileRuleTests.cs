@@ -94,7 +94,7 @@ public class ProfileRuleTests : GameTest
     }
 
     [Fact]
-    public void CharacterStatsAddRowAwakeningWeaponAndSkills()
+    public void CharacterStatsAddRowAwakeningEnchantWeaponAndSkills()
     {
         Login();
         List<Skill> skills = new List<Skill> { new Skill(SkillTable.GetData(1), 5, 1), new Skill(SkillTable.GetData(3), 0.5f, 1), new Skill(SkillTable.GetData(2), 0.05f, 1) };
@@ -104,6 +104,10 @@ public class ProfileRuleTests : GameTest
 
         var saved = (Dictionary<string, object>)Json.Deserialize(Json.Serialize(character.getSaveData()));
         saved["Awaken"] = 1L;
-        Assert.Equal(10 + 20, new Character(saved).Attack);
+        saved["AttackEnchant"] = 2L;
+        saved["HPEnchant"] = 1L;
+        Character loaded = new Character(saved);
+        Assert.Equal(10 + 20 + 10, loaded.Attack);
+        Assert.Equal(CharacterTable.GetData(1).HP + 500 + 50, loaded.HP);
     }
 }
