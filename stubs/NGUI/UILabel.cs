@@ -16,12 +16,6 @@ public class UILabel : UIWidget
         set { m_text = value ?? ""; }
     }
 
-    public int fontSize
-    {
-        get { return m_fontSize; }
-        set { m_fontSize = value; }
-    }
-
     /// <summary>
     /// Each character of the longest line is fontSize wide and each line fontSize high; an empty
     /// text prints nothing.

@@ -4,14 +4,6 @@ using System.Collections.Generic;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style
-    {
-        Once,
-        Loop,
-        PingPong,
-    }
-
-    public Style style = Style.Once;
     public float delay = 0f;
     public float duration = 1f;
 
@@ -73,29 +65,7 @@ public abstract class UITweener : MonoBehaviour
 
         m_factor += (m_forward ? amountPerDelta : -amountPerDelta) * delta;
 
-        if (style == Style.Loop)
-        {
-            if (m_factor > 1f || m_factor < 0f)
-            {
-                m_factor -= Mathf.Floor(m_factor);
-            }
-        }
-        else if (style == Style.PingPong)
-        {
-            if (m_factor > 1f)
-            {
-                m_factor = 1f - (m_factor - Mathf.Floor(m_factor));
-                m_forward = !m_forward;
-            }
-            else if (m_factor < 0f)
-            {
-                m_factor = -m_factor;
-                m_factor -= Mathf.Floor(m_factor);
-                m_forward = !m_forward;
-            }
-        }
-
-        if (style == Style.Once && (duration == 0f || (m_forward && m_factor >= 1f) || (!m_forward && m_factor <= 0f)))
+        if (duration == 0f || (m_forward && m_factor >= 1f) || (!m_forward && m_factor <= 0f))
         {
             m_factor = Mathf.Clamp01(m_factor);
             OnUpdate(m_factor, true);
@@ -148,16 +118,6 @@ public abstract class UITweener : MonoBehaviour
             m_playing = false;
         }
         Update();
-    }
-
-    /// <summary>
-    /// Puts the tween back at the start of its current direction and applies that value.
-    /// </summary>
-    public void ResetToBeginning()
-    {
-        m_playing = false;
-        m_factor = m_forward ? 0f : 1f;
-        OnUpdate(m_factor, false);
     }
 
     protected abstract void OnUpdate(float factor, bool isFinished);

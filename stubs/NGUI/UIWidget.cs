@@ -1,26 +1,16 @@
-// Stand-in for NGUI's UIWidget: keeps its colour, size, depth and pivot; no rendering.
+// Stand-in for NGUI's UIWidget: keeps its colour and size; no rendering.
 using UnityEngine;
 
 public class UIWidget : UIRect
 {
     public enum Pivot
     {
-        TopLeft,
-        Top,
-        TopRight,
-        Left,
         Center,
-        Right,
-        BottomLeft,
-        Bottom,
-        BottomRight,
     }
 
     [SerializeField] protected Color m_color = Color.white;
-    [SerializeField] protected Pivot m_pivot = Pivot.Center;
     [SerializeField] protected int m_width = 100;
     [SerializeField] protected int m_height = 100;
-    [SerializeField] protected int m_depth = 0;
 
     public Color color
     {
@@ -34,12 +24,6 @@ public class UIWidget : UIRect
         set { m_color.a = value; }
     }
 
-    public Pivot pivot
-    {
-        get { return m_pivot; }
-        set { m_pivot = value; }
-    }
-
     public int width
     {
         get { return m_width; }
@@ -50,12 +34,6 @@ public class UIWidget : UIRect
     {
         get { return m_height; }
         set { m_height = value; }
-    }
-
-    public int depth
-    {
-        get { return m_depth; }
-        set { m_depth = value; }
     }
 
     /// <summary>

@@ -6,7 +6,6 @@ public class BillingManager
 {
     public class ProductDetailInfo
     {
-        public string productId;
         public string priceCurrencyCode;
         public double price;
     }
@@ -20,12 +19,11 @@ public class BillingManager
     }
 
     /// <summary>
-    /// This store lists no prices: a product asked for is listed with its id and no price.
+    /// This store lists no prices: a product asked for is listed with no price.
     /// </summary>
     public static ProductDetailInfo GetProductDetailInfo(string productId)
     {
         ProductDetailInfo detail = new ProductDetailInfo();
-        detail.productId = productId;
         detail.priceCurrencyCode = string.Empty;
         return detail;
     }

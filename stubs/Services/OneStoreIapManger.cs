@@ -1,4 +1,4 @@
-// Stand-in for the ONE store billing front: nothing is sold unless a test approves the next purchase of a product (ApproveNextPurchase, never called by the game).
+// Stand-in for the ONE store billing front: the user never pays, so nothing is sold or owned.
 using System;
 using System.Collections.Generic;
 
@@ -19,13 +19,12 @@ public class OneStoreIapManger
     }
 
     /// <summary>
-    /// The products owned, by product id, each with its purchase token.
+    /// The products owned, by product id: none.
     /// </summary>
     public Dictionary<string, object> Products = new Dictionary<string, object>();
 
     private bool m_isConnected = false;
     private bool m_hasDetails = false;
-    private HashSet<string> m_approved = new HashSet<string>();
 
     public void Init()
     {
@@ -44,7 +43,7 @@ public class OneStoreIapManger
 
     /// <summary>
     /// Null until the details have loaded; this store lists no prices, so a product is listed
-    /// with its id and no price.
+    /// with no price.
     /// </summary>
     public OneStore.ProductDetail GetProductDetail(string productId)
     {
@@ -54,34 +53,15 @@ public class OneStoreIapManger
         }
 
         OneStore.ProductDetail detail = new OneStore.ProductDetail();
-        detail.productId = productId;
         detail.price = string.Empty;
         return detail;
     }
 
     /// <summary>
-    /// Fails (the user does not pay) unless a test approved this product; an approved purchase is
-    /// owned and its rewards granted before the callback.
+    /// Fails: the user does not pay.
     /// </summary>
     public void BuyProduct(ShopData data, Action<bool> callback)
     {
-        if (!m_approved.Remove(data.oneInappID))
-        {
-            callback(false);
-            return;
-        }
-
-        Products[data.oneInappID] = Guid.NewGuid().ToString("N");
-        SMUser.Instance.PurchaseShopCash(data);
-        SMUser.Instance.CheckRestore();
-        callback(true);
-    }
-
-    /// <summary>
-    /// Stand-in only, for tests: lets the next purchase of this product go through.
-    /// </summary>
-    public void ApproveNextPurchase(string productId)
-    {
-        m_approved.Add(productId);
+        callback(false);
     }
 }

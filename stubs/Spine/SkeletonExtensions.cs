@@ -1,4 +1,4 @@
-// Stand-in for spine-unity's SkeletonExtensions: SetColor tints a skeleton.
+// Stand-in for spine-unity's SkeletonExtensions: SetColor, which keeps no tint (nothing is drawn).
 using UnityEngine;
 
 namespace Spine.Unity
@@ -7,10 +7,6 @@ namespace Spine.Unity
     {
         public static void SetColor(this Skeleton skeleton, Color color)
         {
-            skeleton.R = color.r;
-            skeleton.G = color.g;
-            skeleton.B = color.b;
-            skeleton.A = color.a;
         }
     }
 }

@@ -23,10 +23,5 @@ namespace Spine
         public float Delay { get; set; }
         public float TrackTime { get; set; }
         public float TimeScale { get; set; }
-
-        public override string ToString()
-        {
-            return Animation.Name;
-        }
     }
 }

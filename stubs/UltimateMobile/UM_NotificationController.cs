@@ -31,14 +31,5 @@ public class UM_LocalNotification
 {
     public UM_LocalNotification(int id, string title, string message, System.DateTime fireDate)
     {
-        Id = id;
-        Title = title;
-        Message = message;
-        FireDate = fireDate;
     }
-
-    public int Id { get; private set; }
-    public string Title { get; private set; }
-    public string Message { get; private set; }
-    public System.DateTime FireDate { get; private set; }
 }

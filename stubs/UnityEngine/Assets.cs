@@ -13,32 +13,13 @@ namespace UnityEngine
 
     public sealed class Texture2D : Texture
     {
-        public Texture2D()
-        {
-        }
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 
     public sealed class Sprite : Object
     {
-        private Texture2D m_texture;
-
         public Texture2D texture
         {
-            get { return m_texture; }
-        }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            Sprite sprite = new Sprite();
-            sprite.m_texture = texture;
-            sprite.name = texture.name;
-            return sprite;
+            get { return null; }
         }
     }
 

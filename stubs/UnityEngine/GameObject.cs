@@ -119,26 +119,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentInChildren<T>(false);
-        }
-
-        /// <summary>
-        /// Depth first from this object; inactive objects are skipped unless includeInactive.
-        /// </summary>
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            List<T> found = new List<T>();
-            Collect(found, includeInactive, true);
-            return found.Count > 0 ? found[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> found = new List<T>();
@@ -167,44 +147,9 @@ namespace UnityEngine
             return false;
         }
 
-        public void SendMessage(string methodName)
-        {
-            Message(methodName, null, false, SendMessageOptions.RequireReceiver, false);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            Message(methodName, value, true, SendMessageOptions.RequireReceiver, false);
-        }
-
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             Message(methodName, null, false, options, false);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            Message(methodName, value, true, options, false);
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            Message(methodName, null, false, SendMessageOptions.RequireReceiver, true);
-        }
-
-        public void BroadcastMessage(string methodName, object value)
-        {
-            Message(methodName, value, true, SendMessageOptions.RequireReceiver, true);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            Message(methodName, null, false, options, true);
-        }
-
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-        {
-            Message(methodName, value, true, options, true);
         }
 
         // Calls the method on every script of this object (and of its children when broadcasting),

@@ -20,16 +20,6 @@ namespace UnityEngine
             get { return new Vector2(0f, 0f); }
         }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x + b.x, a.y + b.y);
-        }
-
-        public static Vector2 operator -(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x - b.x, a.y - b.y);
-        }
-
         public static Vector2 operator *(Vector2 a, float d)
         {
             return new Vector2(a.x * d, a.y * d);
@@ -38,11 +28,6 @@ namespace UnityEngine
         public static implicit operator Vector2(Vector3 v)
         {
             return new Vector2(v.x, v.y);
-        }
-
-        public static implicit operator Vector3(Vector2 v)
-        {
-            return new Vector3(v.x, v.y, 0f);
         }
     }
 
@@ -90,11 +75,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d)
         {
             return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
-        public static Vector3 operator /(Vector3 a, float d)
-        {
-            return new Vector3(a.x / d, a.y / d, a.z / d);
         }
     }
 
@@ -215,11 +195,6 @@ namespace UnityEngine
         public static float Ceil(float f)
         {
             return (float)Math.Ceiling(f);
-        }
-
-        public static float Floor(float f)
-        {
-            return (float)Math.Floor(f);
         }
 
         // Halves go to the even number, as Unity's (System.Math.Round) do.

@@ -151,7 +151,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Log prints only with the environment variable GAME_LOG=1; warnings and errors go to the error
+    /// Log prints only with the environment variable GAME_LOG=1; errors go to the error
     /// stream. Nothing prints while logger.logEnabled is false.
     /// </summary>
     public class Debug
@@ -167,12 +167,6 @@ namespace UnityEngine
         {
             if (s_logger.logEnabled && Environment.GetEnvironmentVariable("GAME_LOG") == "1")
                 Console.WriteLine(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            if (s_logger.logEnabled)
-                Console.Error.WriteLine("Warning: " + message);
         }
 
         public static void LogError(object message)
@@ -205,9 +199,6 @@ namespace UnityEngine
 
     public enum FullScreenMovieControlMode
     {
-        Full = 0,
-        Minimal = 1,
-        CancelOnInput = 2,
         Hidden = 3,
     }
 
@@ -239,11 +230,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : PropertyAttribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 
@@ -258,11 +246,6 @@ namespace UnityEngine
         public RequireComponent(Type requiredComponent)
         {
             m_types = new[] { requiredComponent };
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_types = new[] { requiredComponent, requiredComponent2 };
         }
     }
 }

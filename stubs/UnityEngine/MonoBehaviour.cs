@@ -27,11 +27,6 @@ namespace UnityEngine
             return Engine.invokes.Exists(i => ReferenceEquals(i.target, this) && i.method == methodName);
         }
 
-        public void CancelInvoke()
-        {
-            Engine.invokes.RemoveAll(i => ReferenceEquals(i.target, this));
-        }
-
         public void CancelInvoke(string methodName)
         {
             Engine.invokes.RemoveAll(i => ReferenceEquals(i.target, this) && i.method == methodName);
@@ -53,24 +48,6 @@ namespace UnityEngine
             Engine.coroutines.Add(coroutine);
             Engine.Advance(coroutine);
             return coroutine;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-                Engine.Finish(routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Coroutine found = Engine.coroutines.Find(c => c.m_routine == routine);
-            if (found != null)
-                Engine.Finish(found);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this);
         }
     }
 

@@ -68,11 +68,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
-
         /// <summary>
         /// Marks the object for destruction at the end of the frame: the current frame when called
         /// during Host.Step, else the next Step's. Until then it is still alive.
@@ -104,16 +99,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Serializer.Instantiate(original, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Serializer.Instantiate(original, parent);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Serializer.Instantiate(original, null);
         }
 
         /// <summary>

@@ -54,14 +54,6 @@ namespace UnityEngine
             Write(prefs);
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            Store prefs = Prefs;
-            Remove(prefs, key);
-            prefs.floats[key] = value;
-            Write(prefs);
-        }
-
         public static void SetString(string key, string value)
         {
             Store prefs = Prefs;
@@ -80,16 +72,6 @@ namespace UnityEngine
             return Prefs.ints.TryGetValue(key, out int value) ? value : defaultValue;
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            return Prefs.floats.TryGetValue(key, out float value) ? value : defaultValue;
-        }
-
         public static string GetString(string key)
         {
             return GetString(key, "");
@@ -106,13 +88,6 @@ namespace UnityEngine
             return prefs.ints.ContainsKey(key) || prefs.floats.ContainsKey(key) || prefs.strings.ContainsKey(key);
         }
 
-        public static void DeleteKey(string key)
-        {
-            Store prefs = Prefs;
-            Remove(prefs, key);
-            Write(prefs);
-        }
-
         public static void DeleteAll()
         {
             Store prefs = Prefs;
@@ -120,11 +95,6 @@ namespace UnityEngine
             prefs.floats.Clear();
             prefs.strings.Clear();
             Write(prefs);
-        }
-
-        public static void Save()
-        {
-            Write(Prefs);
         }
     }
 }

@@ -16,11 +16,6 @@ namespace UnityEngine
             return Load(path, typeof(T)) as T;
         }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
         /// <summary>
         /// A TextAsset reads Resources/path.json (or .txt) under the program's folder, null when
         /// there is none. A GameObject is the prefab registered for the path, else a blank one holding

@@ -26,11 +26,6 @@ namespace UnityEngine
             return m_children[index];
         }
 
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
-        }
-
         /// <summary>
         /// With worldPositionStays the object keeps its world position and scale, else its local ones.
         /// Moving under an inactive (or active) parent disables (or wakes) its scripts.
