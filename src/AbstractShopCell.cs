@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Base of the shop cells: keeps the shop row it shows, shows the row's name and
 /// leaves the rest of the layout and the purchase to the cell types.

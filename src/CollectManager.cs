@@ -28,9 +28,4 @@ public class CollectManager : DH_Singleton<CollectManager>
             }
         }
     }
-
-    public bool IsCollected(int weaponId)
-    {
-        return m_collects.Contains(weaponId);
-    }
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// Data for the message popup: a title and a message laid out by pivot.
+/// Data for the message popup: a title and a message.
 /// </summary>
 public class CommonMessagePopupData : PopupData
 {
@@ -7,12 +7,10 @@ public class CommonMessagePopupData : PopupData
     {
         this.title = title;
         this.desc = desc;
-        this.pivot = pivot;
     }
 
     public string title { get; protected set; }
     public string desc { get; protected set; }
-    public UIWidget.Pivot pivot { get; protected set; }
 }
 
 public class CommonMessagePopup : PopupUI

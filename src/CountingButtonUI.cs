@@ -17,7 +17,6 @@ public class CountingButtonUI : MonoBehaviour
     public System.Action<string> OnPlayLoopSound = null;
     public System.Action OnStopLoopSound = null;
 
-    private ShopPopup m_shopPopup = null;
     private int m_count = 0;
     private int m_pressStep = 0;
     private int m_holdStep = 0;
@@ -38,11 +37,12 @@ public class CountingButtonUI : MonoBehaviour
     }
 
     /// <summary>
-    /// The shop plays the loop sound when no OnPlayLoopSound/OnStopLoopSound handler is given.
+    /// The shop plays the loop sound.
     /// </summary>
     public void SetShopPopup(ShopPopup popup)
     {
-        m_shopPopup = popup;
+        OnPlayLoopSound = popup.PlayLoopSound;
+        OnStopLoopSound = popup.StopLoopSound;
     }
 
     public void onClickPlus()
@@ -127,10 +127,6 @@ public class CountingButtonUI : MonoBehaviour
         {
             OnPlayLoopSound(m_loopSoundName);
         }
-        else if (m_shopPopup)
-        {
-            m_shopPopup.PlayLoopSound(m_loopSoundName);
-        }
     }
 
     private void stopLoopSound()
@@ -138,10 +134,6 @@ public class CountingButtonUI : MonoBehaviour
         if (OnStopLoopSound != null)
         {
             OnStopLoopSound();
-        }
-        else if (m_shopPopup)
-        {
-            m_shopPopup.StopLoopSound();
         }
     }
 }

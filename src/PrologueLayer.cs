@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// One page of the prologue: Show turns it on and plays its tween forward, Hide plays it back
 /// and turns it off; each calls back when its tween ends. Index is the position of the next

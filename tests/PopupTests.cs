@@ -55,7 +55,7 @@ public class PopupTests : PopupTest
     }
 
     [Fact]
-    public void PopupBackKeyAsksToQuitThenClosesTheQuestion()
+    public void PopupBackKeyAsksToQuitThenClosesOrQuits()
     {
         LoadScene("Lobby");
         Back();
@@ -64,6 +64,10 @@ public class PopupTests : PopupTest
         Host.Step(0.1f);
         Assert.Empty(PopupUI.popupStack);
         Assert.False(quit);
+        Back();
+        Assert.False(Host.QuitRequested);
+        Assert.IsType<QuitPopup>(Top()).onClickYes();
+        Assert.True(Host.QuitRequested);
     }
 
     [Fact]

@@ -181,4 +181,27 @@ public class WidgetLobbyTests : WidgetTest
         Assert.True(button.item.isUse);
         Assert.Equal("00:49", button.m_timerUI.m_timerLabel.text);
     }
+
+    [Fact]
+    public void WidgetCountingTapsAndHoldsStepWithTheLoopSoundUntilRelease()
+    {
+        var counting = Make<CountingButtonUI>();
+        var sounds = new System.Collections.Generic.List<string>();
+        counting.OnPlayLoopSound = sound => sounds.Add(sound);
+        counting.OnStopLoopSound = () => sounds.Add("stop");
+        counting.Set(1);
+        counting.onClickMinus();
+        counting.onClickMinus();
+        Assert.Equal(0, counting.Count);
+        counting.onPressPlus();
+        Host.Run(0.4f, 0.1f);
+        Assert.Equal(0, counting.Count);
+        Host.Run(0.5f, 0.1f);
+        counting.onRelease();
+        int held = counting.Count;
+        Host.Run(0.5f, 0.1f);
+        Assert.InRange(held, 3, 5);
+        Assert.Equal(held, counting.Count);
+        Assert.Equal(new[] { "counting", "stop" }, sounds);
+    }
 }
