@@ -1,4 +1,4 @@
-// Stand-in helper of the IGAWorks SDK: a hidden object that runs the SDK's answers on a later frame.
+// Stand-in only (no IGAWorks counterpart): the object on which the IGAWorks stand-in runs its answers on a later frame.
 using System.Collections;
 using SA.Common.Pattern;
 

@@ -4,12 +4,10 @@ using System.Collections.Generic;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public float delay = 0f;
     public float duration = 1f;
 
     List<EventDelegate.Callback> m_onFinished = new List<EventDelegate.Callback>();
     bool m_playing = false;
-    float m_elapsed = 0f;
     float m_factor = 0f;
     bool m_forward = true;
 
@@ -44,8 +42,7 @@ public abstract class UITweener : MonoBehaviour
     }
 
     /// <summary>
-    /// The first update after it is enabled only applies the current factor; the factor moves
-    /// once the delay has passed.
+    /// The first update after it is enabled only applies the current factor; later ones move it.
     /// </summary>
     protected void Update()
     {
@@ -54,13 +51,6 @@ public abstract class UITweener : MonoBehaviour
         {
             delta = 0f;
             m_playing = true;
-            m_elapsed = 0f;
-        }
-
-        m_elapsed += delta;
-        if (m_elapsed < delay)
-        {
-            return;
         }
 
         m_factor += (m_forward ? amountPerDelta : -amountPerDelta) * delta;

@@ -13,20 +13,16 @@ namespace SA.Common.Animation
 
         public static void ShakePosition(GameObject target, Vector3 amount, float time)
         {
+            // A shake already running keeps its origin and starts over.
             SA_iTween tween = target.GetComponent<SA_iTween>();
-            if (tween)
+            if (!tween)
             {
-                // A shake already running keeps its origin and starts over.
-                tween.m_amount = amount;
-                tween.m_time = time;
-                tween.m_elapsed = 0f;
-                return;
+                tween = target.AddComponent<SA_iTween>();
+                tween.m_origin = target.transform.localPosition;
             }
-
-            tween = target.AddComponent<SA_iTween>();
-            tween.m_origin = target.transform.localPosition;
             tween.m_amount = amount;
             tween.m_time = time;
+            tween.m_elapsed = 0f;
         }
 
         private void Update()

@@ -2,22 +2,8 @@
 using System;
 using System.Collections.Generic;
 
-public class OneStoreIapManger
+public class OneStoreIapManger : DH_Singleton<OneStoreIapManger>
 {
-    private static OneStoreIapManger m_instance = null;
-
-    public static OneStoreIapManger Instance
-    {
-        get
-        {
-            if (m_instance == null)
-            {
-                m_instance = new OneStoreIapManger();
-            }
-            return m_instance;
-        }
-    }
-
     /// <summary>
     /// The products owned, by product id: none.
     /// </summary>

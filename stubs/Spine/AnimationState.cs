@@ -139,22 +139,21 @@ namespace Spine
 
         void UpdateEntry(TrackEntry entry, float delta)
         {
-            float timeDelta = delta * entry.TimeScale;
             if (entry.Delay > 0f)
             {
-                entry.Delay -= timeDelta;
+                entry.Delay -= delta;
                 if (entry.Delay > 0f)
                 {
                     return;
                 }
-                timeDelta = -entry.Delay;
+                delta = -entry.Delay;
                 entry.Delay = 0f;
             }
 
             // Events keyed at time 0 fire on the first update.
             float from = entry.applied ? entry.TrackTime : -1f;
             entry.applied = true;
-            entry.TrackTime += timeDelta;
+            entry.TrackTime += delta;
 
             TrackEntry next = entry.next;
             bool switchToNext = next != null && entry.TrackTime >= next.Delay;
@@ -163,7 +162,7 @@ namespace Spine
             // A handler may have replaced the entry or its queue meanwhile.
             if (switchToNext && entry.next == next && GetCurrent(entry.TrackIndex) == entry)
             {
-                float leftover = (entry.TimeScale == 0f) ? 0f : (entry.TrackTime - next.Delay) / entry.TimeScale;
+                float leftover = entry.TrackTime - next.Delay;
                 entry.next = null;
                 next.Delay = 0f;
                 m_tracks[entry.TrackIndex] = next;

@@ -1,4 +1,4 @@
-// Stand-in for spine-csharp's Skeleton: its data; no bones or meshes.
+// Stand-in for spine-csharp's Skeleton: its data; no bones, slots, skins or meshes, so an attachment set on it changes nothing (nothing is drawn).
 namespace Spine
 {
     public class Skeleton
@@ -8,10 +8,6 @@ namespace Spine
         public Skeleton(SkeletonData data)
         {
             this.data = data;
-        }
-
-        public void SetSkin(string skinName)
-        {
         }
 
         public void SetAttachment(string slotName, string attachmentName)

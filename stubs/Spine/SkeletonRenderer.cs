@@ -1,4 +1,4 @@
-// Stand-in for spine-unity's SkeletonRenderer: builds the skeleton of its data asset with its initial skin; draws nothing (its MeshRenderer only carries the sorting order and bounds).
+// Stand-in for spine-unity's SkeletonRenderer: builds the skeleton of its data asset (skins are not modelled, so initialSkinName is only kept); draws nothing (its MeshRenderer only carries the sorting order and bounds).
 using UnityEngine;
 
 namespace Spine.Unity
@@ -37,10 +37,6 @@ namespace Spine.Unity
 
             valid = true;
             skeleton = new Skeleton(skeletonDataAsset.GetSkeletonData(false));
-            if (!string.IsNullOrEmpty(initialSkinName) && initialSkinName != "default")
-            {
-                skeleton.SetSkin(initialSkinName);
-            }
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for spine-unity's SpriteAttacher: puts a sprite into a slot of the skeleton on its object.
+// Stand-in for spine-unity's SpriteAttacher: hands its sprite, by name, to a slot of the skeleton on its object (the skeleton stand-in keeps no attachments).
 using UnityEngine;
 
 namespace Spine.Unity.Modules

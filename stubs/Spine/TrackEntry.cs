@@ -1,4 +1,4 @@
-// Stand-in for spine-csharp's TrackEntry: one animation played on a track, with its time, delay and speed.
+// Stand-in for spine-csharp's TrackEntry: one animation played on a track, with its time and delay.
 namespace Spine
 {
     public class TrackEntry
@@ -11,7 +11,6 @@ namespace Spine
             TrackIndex = trackIndex;
             Animation = animation;
             Loop = loop;
-            TimeScale = 1f;
         }
 
         public int TrackIndex { get; private set; }
@@ -22,6 +21,5 @@ namespace Spine
         /// </summary>
         public float Delay { get; set; }
         public float TrackTime { get; set; }
-        public float TimeScale { get; set; }
     }
 }

@@ -12,7 +12,6 @@ public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceM
     public static event System.Action<UM_LeaderboardResult> ActionScoreSubmitted;
 
     private bool m_isConnected = false;
-    private bool m_isConnecting = false;
     private Dictionary<string, UM_Leaderboard> m_leaderboards = new Dictionary<string, UM_Leaderboard>();
 
     public bool IsConnected
@@ -25,18 +24,16 @@ public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceM
     /// </summary>
     public void Connect()
     {
-        if (m_isConnected || m_isConnecting)
+        if (m_isConnected || IsInvoking("FinishConnect"))
         {
             return;
         }
 
-        m_isConnecting = true;
         Invoke("FinishConnect", 0f);
     }
 
     private void FinishConnect()
     {
-        m_isConnecting = false;
         m_isConnected = true;
         Debug.Log("UM_GameServiceManager: player connected");
         if (OnPlayerConnected != null)

@@ -118,10 +118,9 @@ namespace UnityEngine
                 mb.m_running = true;
                 Send(mb, "OnEnable");
             }
-            else if (!run && mb.m_running)
+            else if (!run)
             {
-                mb.m_running = false;
-                Send(mb, "OnDisable");
+                Disable(mb);
             }
             if (!active)
                 StopCoroutines(mb);
@@ -166,11 +165,8 @@ namespace UnityEngine
             }
             else if (obj is Component c)
             {
-                if (c is MonoBehaviour mb && mb.m_running)
-                {
-                    mb.m_running = false;
-                    Send(mb, "OnDisable");
-                }
+                if (c is MonoBehaviour mb)
+                    Disable(mb);
                 Kill(c);
                 c.m_gameObject.m_components.Remove(c);
             }
@@ -191,14 +187,20 @@ namespace UnityEngine
         {
             foreach (Component c in go.m_components.ToArray())
             {
-                if (c is MonoBehaviour mb && mb.m_running)
-                {
-                    mb.m_running = false;
-                    Send(mb, "OnDisable");
-                }
+                if (c is MonoBehaviour mb)
+                    Disable(mb);
             }
             foreach (Transform child in go.m_transform.m_children.ToArray())
                 DisableTree(child.m_gameObject);
+        }
+
+        // OnDisable for a running script.
+        private static void Disable(MonoBehaviour mb)
+        {
+            if (!mb.m_running)
+                return;
+            mb.m_running = false;
+            Send(mb, "OnDisable");
         }
 
         private static void DestroyTree(GameObject go)
@@ -218,11 +220,17 @@ namespace UnityEngine
             {
                 if (mb.m_awoken)
                     Send(mb, "OnDestroy");
-                behaviours.Remove(mb);
-                invokes.RemoveAll(i => ReferenceEquals(i.target, mb));
-                StopCoroutines(mb);
+                Forget(mb);
             }
             c.m_destroyed = true;
+        }
+
+        // The script leaves the frame loop: no more Updates, invokes or coroutines.
+        internal static void Forget(MonoBehaviour mb)
+        {
+            behaviours.Remove(mb);
+            invokes.RemoveAll(i => ReferenceEquals(i.target, mb));
+            StopCoroutines(mb);
         }
 
         internal static void ProcessDestroy()
@@ -386,7 +394,6 @@ namespace UnityEngine
         /// </summary>
         internal static void Reset()
         {
-            pendingDestroy.Clear();
             suspend = 0;
             assetBuild = 0;
             inFrame = false;

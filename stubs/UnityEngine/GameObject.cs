@@ -122,60 +122,40 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> found = new List<T>();
-            Collect(found, includeInactive, false);
+            Collect(found, includeInactive);
             return found.ToArray();
         }
 
-        private bool Collect<T>(List<T> found, bool includeInactive, bool firstOnly)
+        private void Collect<T>(List<T> found, bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy)
-                return false;
+                return;
             foreach (Component c in m_components)
             {
                 if (c is T item && !c.m_destroyed)
-                {
                     found.Add(item);
-                    if (firstOnly)
-                        return true;
-                }
             }
             foreach (Transform child in m_transform.m_children)
-            {
-                if (child.m_gameObject.Collect(found, includeInactive, firstOnly) && firstOnly)
-                    return true;
-            }
-            return false;
+                child.m_gameObject.Collect(found, includeInactive);
         }
 
+        /// <summary>
+        /// Calls the method on every script of this object, whatever its access; an inactive object
+        /// gets no message.
+        /// </summary>
         public void SendMessage(string methodName, SendMessageOptions options)
         {
-            Message(methodName, null, false, options, false);
-        }
-
-        // Calls the method on every script of this object (and of its children when broadcasting),
-        // whatever its access; inactive objects get no messages.
-        private void Message(string methodName, object value, bool hasValue, SendMessageOptions options, bool broadcast)
-        {
-            if (!Deliver(methodName, value, hasValue, broadcast) && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        private bool Deliver(string methodName, object value, bool hasValue, bool broadcast)
-        {
-            if (!activeInHierarchy)
-                return false;
             bool received = false;
-            foreach (Component c in m_components.ToArray())
+            if (activeInHierarchy)
             {
-                if (c is MonoBehaviour mb && !mb.m_destroyed)
-                    received |= Engine.Send(mb, methodName, value, hasValue);
+                foreach (Component c in m_components.ToArray())
+                {
+                    if (c is MonoBehaviour mb && !mb.m_destroyed)
+                        received |= Engine.Send(mb, methodName);
+                }
             }
-            if (broadcast)
-            {
-                foreach (Transform child in m_transform.m_children.ToArray())
-                    received |= child.m_gameObject.Deliver(methodName, value, hasValue, true);
-            }
-            return received;
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
     }
 }

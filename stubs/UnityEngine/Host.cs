@@ -104,11 +104,7 @@ namespace UnityEngine
             foreach (Component c in go.m_components)
             {
                 if (c is MonoBehaviour mb)
-                {
-                    Engine.behaviours.Remove(mb);
-                    Engine.invokes.RemoveAll(i => ReferenceEquals(i.target, mb));
-                    Engine.StopCoroutines(mb);
-                }
+                    Engine.Forget(mb);
             }
             foreach (Transform child in go.m_transform.m_children)
                 MakeAsset(child.m_gameObject);

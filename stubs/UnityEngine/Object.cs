@@ -98,7 +98,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Serializer.Instantiate(original, null);
+            return (T)Serializer.Instantiate(original);
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace UnityEngine
             List<Object> found = new List<Object>();
             foreach (GameObject go in Engine.objects)
             {
-                if (go.m_destroyed || go.m_dying || !go.activeInHierarchy)
+                if (go.m_dying || !go.activeInHierarchy)
                     continue;
                 if (type.IsInstanceOfType(go))
                     found.Add(go);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.PlayerPrefs: int, float and string values by key, kept in PlayerPrefs.json under Application.persistentDataPath.
+// Stand-in for UnityEngine.PlayerPrefs: int and string values by key, kept in PlayerPrefs.json under Application.persistentDataPath.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -10,7 +10,6 @@ namespace UnityEngine
         private sealed class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -42,7 +41,6 @@ namespace UnityEngine
         private static void Remove(Store prefs, string key)
         {
             prefs.ints.Remove(key);
-            prefs.floats.Remove(key);
             prefs.strings.Remove(key);
         }
 
@@ -85,14 +83,13 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             Store prefs = Prefs;
-            return prefs.ints.ContainsKey(key) || prefs.floats.ContainsKey(key) || prefs.strings.ContainsKey(key);
+            return prefs.ints.ContainsKey(key) || prefs.strings.ContainsKey(key);
         }
 
         public static void DeleteAll()
         {
             Store prefs = Prefs;
             prefs.ints.Clear();
-            prefs.floats.Clear();
             prefs.strings.Clear();
             Write(prefs);
         }

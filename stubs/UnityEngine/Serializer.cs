@@ -133,7 +133,7 @@ namespace UnityEngine
         /// children; each component is made anew and gets the original's serialized fields, with
         /// references into the original hierarchy pointed at the clone; then the clone wakes.
         /// </summary>
-        internal static Object Instantiate(Object original, Transform parent)
+        internal static Object Instantiate(Object original)
         {
             GameObject source = original as GameObject;
             if (original is Component component)
@@ -151,10 +151,7 @@ namespace UnityEngine
             {
                 GameObject root = CloneTree(source, map);
                 root.name = source.name + "(Clone)";
-                if (parent is null)
-                    root.m_transform.m_localPosition = source.m_transform.position;
-                else
-                    root.m_transform.SetParent(parent, false);
+                root.m_transform.m_localPosition = source.m_transform.position;
                 foreach (KeyValuePair<Object, Object> pair in map)
                 {
                     if (pair.Key is Component from && !(from is Transform))

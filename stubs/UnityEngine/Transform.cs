@@ -10,10 +10,26 @@ namespace UnityEngine
         internal Vector3 m_localPosition = Vector3.zero;
         internal Vector3 m_localScale = Vector3.one;
 
+        /// <summary>
+        /// Setting it, the object keeps its world position and scale. Moving under an inactive (or
+        /// active) parent disables (or wakes) its scripts.
+        /// </summary>
         public Transform parent
         {
             get { return m_parent; }
-            set { SetParent(value, true); }
+            set
+            {
+                Vector3 worldPosition = position;
+                Vector3 worldScale = LossyScale();
+                if (m_parent is not null)
+                    m_parent.m_children.Remove(this);
+                m_parent = value;
+                if (value is not null)
+                    value.m_children.Add(this);
+                position = worldPosition;
+                m_localScale = value is null ? worldScale : Divide(worldScale, value.LossyScale());
+                Engine.SyncTree(m_gameObject);
+            }
         }
 
         public int childCount
@@ -24,27 +40,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return m_children[index];
-        }
-
-        /// <summary>
-        /// With worldPositionStays the object keeps its world position and scale, else its local ones.
-        /// Moving under an inactive (or active) parent disables (or wakes) its scripts.
-        /// </summary>
-        public void SetParent(Transform parent, bool worldPositionStays)
-        {
-            Vector3 worldPosition = position;
-            Vector3 worldScale = LossyScale();
-            if (m_parent is not null)
-                m_parent.m_children.Remove(this);
-            m_parent = parent;
-            if (parent is not null)
-                parent.m_children.Add(this);
-            if (worldPositionStays)
-            {
-                position = worldPosition;
-                m_localScale = parent is null ? worldScale : Divide(worldScale, parent.LossyScale());
-            }
-            Engine.SyncTree(m_gameObject);
         }
 
         public Vector3 localPosition
