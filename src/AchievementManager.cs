@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
-using MiniJSON;
 
 /// <summary>
 /// The player's achievements, one per AchievementTable row, saved as one list under
@@ -22,18 +20,13 @@ public class AchievementManager : DH_Singleton<AchievementManager>
 
         // key : achievement id
         Dictionary<int, Achievement> saved = new Dictionary<int, Achievement>();
-        string save_json = PlayerPrefs.GetString(Config.SAVE_ACHIEVEMENTS_KEY, string.Empty);
-        if (0 < save_json.Length)
+        List<object> saveDicts = Util.ReadSave(Config.SAVE_ACHIEVEMENTS_KEY) as List<object>;
+        if (saveDicts != null)
         {
-            save_json = Util.Decrypt(save_json);
-            List<object> saveDicts = Json.Deserialize(save_json) as List<object>;
-            if (saveDicts != null)
+            foreach (Dictionary<string, object> elem in saveDicts)
             {
-                foreach (Dictionary<string, object> elem in saveDicts)
-                {
-                    Achievement achievement = new Achievement(elem);
-                    saved[achievement.Data.id] = achievement;
-                }
+                Achievement achievement = new Achievement(elem);
+                saved[achievement.Data.id] = achievement;
             }
         }
 
@@ -58,8 +51,7 @@ public class AchievementManager : DH_Singleton<AchievementManager>
             saveData.Add(m_achievements[i].getSaveData());
         }
 
-        string save_json = Json.Serialize(saveData);
-        PlayerPrefs.SetString(Config.SAVE_ACHIEVEMENTS_KEY, Util.Encrypt(save_json));
+        Util.WriteSave(Config.SAVE_ACHIEVEMENTS_KEY, saveData);
     }
 
     /// <summary>
@@ -101,17 +93,12 @@ public class AchievementManager : DH_Singleton<AchievementManager>
     {
         m_makeWeaponRecord.Clear();
 
-        string save_json = PlayerPrefs.GetString(Config.SAVE_MAKE_WEAPON_RECORD, string.Empty);
-        if (0 < save_json.Length)
+        Dictionary<string, object> saveDicts = Util.ReadSave(Config.SAVE_MAKE_WEAPON_RECORD) as Dictionary<string, object>;
+        if (saveDicts != null)
         {
-            save_json = Util.Decrypt(save_json);
-            Dictionary<string, object> saveDicts = Json.Deserialize(save_json) as Dictionary<string, object>;
-            if (saveDicts != null)
+            foreach (KeyValuePair<string, object> pair in saveDicts)
             {
-                foreach (KeyValuePair<string, object> pair in saveDicts)
-                {
-                    m_makeWeaponRecord.Add(int.Parse(pair.Key), (int)(long)pair.Value);
-                }
+                m_makeWeaponRecord.Add(int.Parse(pair.Key), (int)(long)pair.Value);
             }
         }
     }
@@ -130,7 +117,6 @@ public class AchievementManager : DH_Singleton<AchievementManager>
             m_makeWeaponRecord.Add(weaponId, 1);
         }
 
-        string save_json = Json.Serialize(m_makeWeaponRecord);
-        PlayerPrefs.SetString(Config.SAVE_MAKE_WEAPON_RECORD, Util.Encrypt(save_json));
+        Util.WriteSave(Config.SAVE_MAKE_WEAPON_RECORD, m_makeWeaponRecord);
     }
 }

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
-using MiniJSON;
 
 /// <summary>
 /// Daily attendance: the server time of the last attendance reward taken, saved under
@@ -17,15 +15,10 @@ public class AttendanceManager : DH_Singleton<AttendanceManager>
     {
         m_lastRewardTime = System.DateTime.MinValue;
 
-        string save_json = PlayerPrefs.GetString(Config.SAVE_ATTENDANCE_KEY, string.Empty);
-        if (0 < save_json.Length)
+        Dictionary<string, object> saveDicts = Util.ReadSave(Config.SAVE_ATTENDANCE_KEY) as Dictionary<string, object>;
+        if (saveDicts != null && saveDicts.ContainsKey("LastRewardTime"))
         {
-            save_json = Util.Decrypt(save_json);
-            Dictionary<string, object> saveDicts = Json.Deserialize(save_json) as Dictionary<string, object>;
-            if (saveDicts != null && saveDicts.ContainsKey("LastRewardTime"))
-            {
-                System.DateTime.TryParse((string)saveDicts["LastRewardTime"], out m_lastRewardTime);
-            }
+            System.DateTime.TryParse((string)saveDicts["LastRewardTime"], out m_lastRewardTime);
         }
     }
 

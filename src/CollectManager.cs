@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
-using MiniJSON;
 
 /// <summary>
 /// The weapon collection: the ids of the weapons collected, saved as a list under
@@ -14,17 +12,12 @@ public class CollectManager : DH_Singleton<CollectManager>
     {
         m_collects.Clear();
 
-        string save_json = PlayerPrefs.GetString(Config.SAVE_COLLECT_KEY, string.Empty);
-        if (0 < save_json.Length)
+        List<object> saveList = Util.ReadSave(Config.SAVE_COLLECT_KEY) as List<object>;
+        if (saveList != null)
         {
-            save_json = Util.Decrypt(save_json);
-            List<object> saveList = Json.Deserialize(save_json) as List<object>;
-            if (saveList != null)
+            foreach (object id in saveList)
             {
-                foreach (object id in saveList)
-                {
-                    m_collects.Add((int)(long)id);
-                }
+                m_collects.Add((int)(long)id);
             }
         }
     }

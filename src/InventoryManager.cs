@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using MiniJSON;
 
 /// <summary>
 /// The player's materials (count by material id, under SAVE_MATERIAL_KEY) and weapons (one list
@@ -23,25 +22,19 @@ public class InventoryManager : DH_Singleton<InventoryManager>
     {
         m_materials.Clear();
 
-        string save_json = PlayerPrefs.GetString(Config.SAVE_MATERIAL_KEY, string.Empty);
-        if (0 < save_json.Length)
+        Dictionary<string, object> saveDicts = Util.ReadSave(Config.SAVE_MATERIAL_KEY) as Dictionary<string, object>;
+        if (saveDicts != null)
         {
-            save_json = Util.Decrypt(save_json);
-            Dictionary<string, object> saveDicts = Json.Deserialize(save_json) as Dictionary<string, object>;
-            if (saveDicts != null)
+            foreach (KeyValuePair<string, object> pair in saveDicts)
             {
-                foreach (KeyValuePair<string, object> pair in saveDicts)
-                {
-                    m_materials.Add(int.Parse(pair.Key), (int)(long)pair.Value);
-                }
+                m_materials.Add(int.Parse(pair.Key), (int)(long)pair.Value);
             }
         }
     }
 
     private void SaveMaterial()
     {
-        string save_json = Json.Serialize(m_materials);
-        PlayerPrefs.SetString(Config.SAVE_MATERIAL_KEY, Util.Encrypt(save_json));
+        Util.WriteSave(Config.SAVE_MATERIAL_KEY, m_materials);
     }
 
     /// <summary>
@@ -106,17 +99,12 @@ public class InventoryManager : DH_Singleton<InventoryManager>
         m_weapons.Clear();
         HighWeaponID = PlayerPrefs.GetInt(Config.SAVE_HIGH_WEAPON_ID_KEY, 0);
 
-        string save_json = PlayerPrefs.GetString(Config.SAVE_WEAPON_KEY, string.Empty);
-        if (0 < save_json.Length)
+        List<object> saveDicts = Util.ReadSave(Config.SAVE_WEAPON_KEY) as List<object>;
+        if (saveDicts != null)
         {
-            save_json = Util.Decrypt(save_json);
-            List<object> saveDicts = Json.Deserialize(save_json) as List<object>;
-            if (saveDicts != null)
+            foreach (Dictionary<string, object> elem in saveDicts)
             {
-                foreach (Dictionary<string, object> elem in saveDicts)
-                {
-                    m_weapons.Add(new Weapon(elem));
-                }
+                m_weapons.Add(new Weapon(elem));
             }
         }
     }
@@ -129,8 +117,7 @@ public class InventoryManager : DH_Singleton<InventoryManager>
             saveData.Add(m_weapons[i].GetSaveData());
         }
 
-        string save_json = Json.Serialize(saveData);
-        PlayerPrefs.SetString(Config.SAVE_WEAPON_KEY, Util.Encrypt(save_json));
+        Util.WriteSave(Config.SAVE_WEAPON_KEY, saveData);
     }
 
     /// <summary>

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
-using MiniJSON;
 
 /// <summary>
 /// The player's items: count by item id, saved under SAVE_ITEM_KEY.
@@ -17,25 +15,19 @@ public class ItemManager : DH_Singleton<ItemManager>
     {
         m_items.Clear();
 
-        string save_json = PlayerPrefs.GetString(Config.SAVE_ITEM_KEY, string.Empty);
-        if (0 < save_json.Length)
+        Dictionary<string, object> saveDicts = Util.ReadSave(Config.SAVE_ITEM_KEY) as Dictionary<string, object>;
+        if (saveDicts != null)
         {
-            save_json = Util.Decrypt(save_json);
-            Dictionary<string, object> saveDicts = Json.Deserialize(save_json) as Dictionary<string, object>;
-            if (saveDicts != null)
+            foreach (KeyValuePair<string, object> pair in saveDicts)
             {
-                foreach (KeyValuePair<string, object> pair in saveDicts)
-                {
-                    m_items.Add(int.Parse(pair.Key), (int)(long)pair.Value);
-                }
+                m_items.Add(int.Parse(pair.Key), (int)(long)pair.Value);
             }
         }
     }
 
     private void SaveDatas()
     {
-        string save_json = Json.Serialize(m_items);
-        PlayerPrefs.SetString(Config.SAVE_ITEM_KEY, Util.Encrypt(save_json));
+        Util.WriteSave(Config.SAVE_ITEM_KEY, m_items);
     }
 
     /// <summary>

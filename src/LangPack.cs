@@ -72,13 +72,7 @@ public static class LangPack
     {
         PlayerPrefs.SetInt(LANG_TYPE_KEY, (int)type);
 
-        HashSet<GameObject> gameObjects = new HashSet<GameObject>();
-        MonoBehaviour[] behaviours = Object.FindObjectsOfType<MonoBehaviour>();
-        for (int i = 0; i < behaviours.Length; i++)
-        {
-            gameObjects.Add(behaviours[i].gameObject);
-        }
-        foreach (GameObject go in gameObjects)
+        foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
         {
             go.SendMessage("OnChangeLang", SendMessageOptions.DontRequireReceiver);
         }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using MiniJSON;
 
 /// <summary>
 /// The player's potions, one Potion per PotionTable row, saved as one list under
@@ -26,18 +25,13 @@ public class PotionManager : DH_Singleton<PotionManager>
 
     public void LoadPotion()
     {
-        string save_json = PlayerPrefs.GetString(Config.SAVE_POTION_KEY, string.Empty);
-        if (0 < save_json.Length)
+        List<object> saveDicts = Util.ReadSave(Config.SAVE_POTION_KEY) as List<object>;
+        if (saveDicts != null)
         {
-            save_json = Util.Decrypt(save_json);
-            List<object> saveDicts = Json.Deserialize(save_json) as List<object>;
-            if (saveDicts != null)
+            foreach (Dictionary<string, object> elem in saveDicts)
             {
-                foreach (Dictionary<string, object> elem in saveDicts)
-                {
-                    Potion potion = new Potion(elem);
-                    m_potions[potion.Data.id] = potion;
-                }
+                Potion potion = new Potion(elem);
+                m_potions[potion.Data.id] = potion;
             }
         }
     }
@@ -50,8 +44,7 @@ public class PotionManager : DH_Singleton<PotionManager>
             saveData.Add(pair.Value.GetSaveData());
         }
 
-        string save_json = Json.Serialize(saveData);
-        PlayerPrefs.SetString(Config.SAVE_POTION_KEY, Util.Encrypt(save_json));
+        Util.WriteSave(Config.SAVE_POTION_KEY, saveData);
     }
 
     /// <summary>

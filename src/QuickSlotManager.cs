@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
-using MiniJSON;
 
 /// <summary>
 /// The weapons put in the quick slots, by slot index. Saved under SAVE_QUICK_SLOT_KEY as the
@@ -21,20 +19,15 @@ public class QuickSlotManager : DH_Singleton<QuickSlotManager>
     {
         m_slots.Clear();
 
-        string save_json = PlayerPrefs.GetString(Config.SAVE_QUICK_SLOT_KEY, string.Empty);
-        if (0 < save_json.Length)
+        Dictionary<string, object> saveDicts = Util.ReadSave(Config.SAVE_QUICK_SLOT_KEY) as Dictionary<string, object>;
+        if (saveDicts != null)
         {
-            save_json = Util.Decrypt(save_json);
-            Dictionary<string, object> saveDicts = Json.Deserialize(save_json) as Dictionary<string, object>;
-            if (saveDicts != null)
+            foreach (KeyValuePair<string, object> pair in saveDicts)
             {
-                foreach (KeyValuePair<string, object> pair in saveDicts)
+                Weapon weapon = InventoryManager.Instance.GetWeapon((int)(long)pair.Value);
+                if (weapon)
                 {
-                    Weapon weapon = InventoryManager.Instance.GetWeapon((int)(long)pair.Value);
-                    if (weapon)
-                    {
-                        m_slots.Add(int.Parse(pair.Key), weapon);
-                    }
+                    m_slots.Add(int.Parse(pair.Key), weapon);
                 }
             }
         }
@@ -48,8 +41,7 @@ public class QuickSlotManager : DH_Singleton<QuickSlotManager>
             saveData.Add(pair.Key, pair.Value.Key);
         }
 
-        string save_json = Json.Serialize(saveData);
-        PlayerPrefs.SetString(Config.SAVE_QUICK_SLOT_KEY, Util.Encrypt(save_json));
+        Util.WriteSave(Config.SAVE_QUICK_SLOT_KEY, saveData);
     }
 
     private void changeSlot()

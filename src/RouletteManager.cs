@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
-using MiniJSON;
 
 /// <summary>
 /// The roulette's state: the server time of the last spin, saved under SAVE_ROULETTE_KEY.
@@ -16,15 +14,10 @@ public class RouletteManager : DH_Singleton<RouletteManager>
     {
         System.DateTime lastPlayTime = System.DateTime.MinValue;
 
-        string save_json = PlayerPrefs.GetString(Config.SAVE_ROULETTE_KEY, string.Empty);
-        if (0 < save_json.Length)
+        Dictionary<string, object> saveDicts = Util.ReadSave(Config.SAVE_ROULETTE_KEY) as Dictionary<string, object>;
+        if (saveDicts != null && saveDicts.ContainsKey("LastPlayTime"))
         {
-            save_json = Util.Decrypt(save_json);
-            Dictionary<string, object> saveDicts = Json.Deserialize(save_json) as Dictionary<string, object>;
-            if (saveDicts != null && saveDicts.ContainsKey("LastPlayTime"))
-            {
-                System.DateTime.TryParse((string)saveDicts["LastPlayTime"], out lastPlayTime);
-            }
+            System.DateTime.TryParse((string)saveDicts["LastPlayTime"], out lastPlayTime);
         }
 
         LastPlayTime = lastPlayTime;

@@ -52,9 +52,6 @@ public class SoundManager : MonoBehaviour
     private Dictionary<string, AudioSource> m_effectSources = new Dictionary<string, AudioSource>();
     private Dictionary<string, AudioClip> m_clips = new Dictionary<string, AudioClip>();
 
-    private bool m_isOnMusic;
-    private bool m_isOnSound;
-
     void Awake()
     {
         m_instance = this;
@@ -63,8 +60,6 @@ public class SoundManager : MonoBehaviour
             bgmSource = gameObject.AddComponent<AudioSource>();
         }
         m_uiSource = gameObject.AddComponent<AudioSource>();
-        m_isOnMusic = PlayerPrefsManager.IsOnMusic();
-        m_isOnSound = PlayerPrefsManager.IsOnSFX();
     }
 
     private AudioClip loadClip(SoundType type, string name)
@@ -86,7 +81,7 @@ public class SoundManager : MonoBehaviour
 
     public void PlaySound(SoundType type, string name, bool loop)
     {
-        if (!m_isOnSound)
+        if (!PlayerPrefsManager.IsOnSFX())
         {
             return;
         }
@@ -104,7 +99,7 @@ public class SoundManager : MonoBehaviour
 
     public void PlayUISound(SoundType type, string name)
     {
-        if (!m_isOnSound)
+        if (!PlayerPrefsManager.IsOnSFX())
         {
             return;
         }
@@ -128,7 +123,7 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void PlayBgm()
     {
-        if (m_isOnMusic && bgmSource.clip != null && !bgmSource.isPlaying)
+        if (PlayerPrefsManager.IsOnMusic() && bgmSource.clip != null && !bgmSource.isPlaying)
         {
             bgmSource.Play();
         }
@@ -142,7 +137,7 @@ public class SoundManager : MonoBehaviour
         bgmSource.clip = loadClip(type, name);
         bgmSource.volume = volume;
         bgmSource.loop = true;
-        if (m_isOnMusic)
+        if (PlayerPrefsManager.IsOnMusic())
         {
             bgmSource.Play();
         }
@@ -154,15 +149,12 @@ public class SoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Re-reads the music and sound settings: music off stops it, music on plays it again;
-    /// sound off stops the effects still playing (a looping one).
+    /// Applies the music and sound settings after a change: music off stops it, music on plays it
+    /// again; sound off stops the effects still playing (a looping one).
     /// </summary>
     public void RefreshStatus()
     {
-        m_isOnMusic = PlayerPrefsManager.IsOnMusic();
-        m_isOnSound = PlayerPrefsManager.IsOnSFX();
-
-        if (m_isOnMusic)
+        if (PlayerPrefsManager.IsOnMusic())
         {
             PlayBgm();
         }
@@ -171,7 +163,7 @@ public class SoundManager : MonoBehaviour
             StopBgm();
         }
 
-        if (!m_isOnSound)
+        if (!PlayerPrefsManager.IsOnSFX())
         {
             foreach (AudioSource source in m_effectSources.Values)
             {

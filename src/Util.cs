@@ -4,8 +4,9 @@ using UnityEngine;
 using Spine.Unity;
 
 /// <summary>
-/// Small helpers shared by the game: the cipher of the saved progress, enum parsing, a weighted
-/// random pick, depths and sprites of the views, and the letterbox of the cameras.
+/// Small helpers shared by the game: the cipher of the saved progress and its reading and writing,
+/// enum parsing, a weighted random pick, depths and sprites of the views, and the letterbox of the
+/// cameras.
 /// </summary>
 public static class Util
 {
@@ -51,6 +52,24 @@ public static class Util
         {
             return string.Empty;
         }
+    }
+
+    /// <summary>
+    /// The progress saved under that PlayerPrefs key, as MiniJSON parses its decrypted text; null
+    /// when nothing, or nothing readable, is saved there. WriteSave makes it.
+    /// </summary>
+    public static object ReadSave(string key)
+    {
+        string save_json = PlayerPrefs.GetString(key, string.Empty);
+        return 0 < save_json.Length ? MiniJSON.Json.Deserialize(Decrypt(save_json)) : null;
+    }
+
+    /// <summary>
+    /// Saves the data under that PlayerPrefs key as encrypted JSON.
+    /// </summary>
+    public static void WriteSave(string key, object data)
+    {
+        PlayerPrefs.SetString(key, Encrypt(MiniJSON.Json.Serialize(data)));
     }
 
     private static Aes CreateAes()
