@@ -35,7 +35,7 @@ static class Program
 
         Find<WealthUI>().onClickGoldPlus();
         Host.Step(0.1f);
-        var shop = (ShopPopup)PopupUI.popupStack.Last();
+        var shop = SMUser.Instance.ShopPopup;
         Shop(shop);
         shop.m_toggleButtons.onClickButton((int)ShopPopup.ShopTabMenu.Item);
         Host.Step(0.1f);

@@ -25,9 +25,11 @@ public abstract class AbstractShopCell : RHMonoBehaviour
         cacheGameObject.SetActive(false);
     }
 
+    /// <summary>
+    /// Each cell type lays itself out again in its override.
+    /// </summary>
     public virtual void Refresh()
     {
-        _SetLayout();
     }
 
     protected virtual void _SetLayout()

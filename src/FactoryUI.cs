@@ -11,8 +11,6 @@ public class FactoryUI : UI_Singleton<FactoryUI>
 
     public System.Action OnOpenDoor = null;
 
-    private bool m_isOpenDoor = false;
-
     private void Start()
     {
         if (m_doorSpine)
@@ -33,11 +31,6 @@ public class FactoryUI : UI_Singleton<FactoryUI>
 
     private void openedDoor()
     {
-        if (m_isOpenDoor)
-        {
-            return;
-        }
-        m_isOpenDoor = true;
         if (OnOpenDoor != null)
         {
             OnOpenDoor();

@@ -34,16 +34,16 @@ public class OfflineRewardPopup : PopupUI
         {
             SetLabel(m_hourLabel, string.Format("{0}", data.hour));
             SetLabel(m_goldLabel, string.Format("{0}", data.gold));
-            foreach (KeyValuePair<int, int> pair in data.rewards)
-            {
-                PurchaseResultCell cell = CreateCell<PurchaseResultCell>(m_grid);
-                if (cell)
-                {
-                    cell.Show(new PurchaseResult(OfflineRewardInfoTable.GetRewardType(pair.Key), OfflineRewardInfoTable.GetRewardId(pair.Key), pair.Value));
-                }
-            }
             if (m_grid)
             {
+                foreach (KeyValuePair<int, int> pair in data.rewards)
+                {
+                    PurchaseResultCell cell = m_grid.CreateItem<PurchaseResultCell>();
+                    if (cell)
+                    {
+                        cell.Show(new PurchaseResult(OfflineRewardInfoTable.GetRewardType(pair.Key), OfflineRewardInfoTable.GetRewardId(pair.Key), pair.Value));
+                    }
+                }
                 m_grid.reposition();
             }
         }

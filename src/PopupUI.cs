@@ -122,22 +122,4 @@ public class PopupUI : MonoBehaviour
             label.text = text;
         }
     }
-
-    /// <summary>
-    /// Makes a cell from the grid's item template under the grid, or null without a grid.
-    /// </summary>
-    protected static T CreateCell<T>(ScrollViewGrid grid) where T : RHMonoBehaviour
-    {
-        if (grid && grid.scrollViewItem)
-        {
-            T cell = Instantiate(grid.scrollViewItem).GetComponent<T>();
-            if (cell)
-            {
-                cell.cacheTransform.parent = grid.cacheTransform;
-                cell.cacheTransform.localScale = Vector3.one;
-                return cell;
-            }
-        }
-        return null;
-    }
 }

@@ -23,20 +23,17 @@ public class PurchaseResultPopup : PopupUI
     public override void SetPopupInfo(PopupType popupType, PopupData popupData, System.Action okAction = null, System.Action cancelAction = null, object param = null)
     {
         var data = popupData as PurchaseResultPopupData;
-        if (data)
+        if (data && m_grid)
         {
             for (int i = 0; i < data.rewards.Count; i++)
             {
-                PurchaseResultCell cell = CreateCell<PurchaseResultCell>(m_grid);
+                PurchaseResultCell cell = m_grid.CreateItem<PurchaseResultCell>();
                 if (cell)
                 {
                     cell.Show(data.rewards[i]);
                 }
             }
-            if (m_grid)
-            {
-                m_grid.reposition();
-            }
+            m_grid.reposition();
         }
 
         base.SetPopupInfo(popupType, popupData, okAction, cancelAction, param);

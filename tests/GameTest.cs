@@ -36,6 +36,15 @@ public abstract class GameTest
     }
 
     /// <summary>
+    /// Logs in and loads the lobby, where most jobs start.
+    /// </summary>
+    protected static void Lobby()
+    {
+        Login();
+        LoadScene("Lobby");
+    }
+
+    /// <summary>
     /// Loads a scene that the builder fills, as the engine loads one made in its editor; the UI
     /// root that popups open under is built first.
     /// </summary>
@@ -43,9 +52,9 @@ public abstract class GameTest
     {
         Host.RegisterScene(name, () =>
         {
-            var ui = new GameObject("UIManager").AddComponent<UIManager>();
+            var ui = Make<UIManager>();
             ui.uiRoot = ui.gameObject.AddComponent<UIRoot>();
-            ui.uiCamera = new GameObject("UICamera").AddComponent<Camera>();
+            ui.uiCamera = Make<Camera>("UICamera");
             ui.BackGround = new GameObject("BackGround");
             ui.ManualWidth = 1136;
             ui.ManualHeight = 640;
@@ -61,5 +70,28 @@ public abstract class GameTest
     protected static T Make<T>(string name = null) where T : Component
     {
         return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+    }
+
+    /// <summary>
+    /// A component on a new object under the parent.
+    /// </summary>
+    protected static T Child<T>(Component parent) where T : Component
+    {
+        var c = Make<T>();
+        c.transform.parent = parent.transform;
+        return c;
+    }
+
+    protected static PopupUI Top()
+    {
+        return PopupUI.popupStack[PopupUI.popupStack.Count - 1];
+    }
+
+    /// <summary>
+    /// The top popup, which must be a T.
+    /// </summary>
+    protected static T Top<T>() where T : PopupUI
+    {
+        return Assert.IsType<T>(Top());
     }
 }

@@ -9,7 +9,7 @@ public class PopupSettingTests : PopupTest
     {
         Host.RegisterPrefab("Popup/SettingPopup", () =>
         {
-            var popup = new GameObject("SettingPopup").AddComponent<SettingPopup>();
+            var popup = Make<SettingPopup>();
             popup.m_bgmButtons = Toggles(popup, 2);
             popup.m_soundButtons = Toggles(popup, 2);
             popup.m_pushButtons = Toggles(popup, 2);
@@ -31,8 +31,7 @@ public class PopupSettingTests : PopupTest
     [Fact]
     public void PopupSettingTogglesTakeEffectAndAreKept()
     {
-        Login();
-        LoadScene("Lobby");
+        Lobby();
         SoundManager.instance.PlayBgm(SoundManager.SoundType.bgm, "bgm_title", 1f);
         var popup = OpenSetting();
         Assert.Equal("VER." + Config.CURRENT_GAME_VERSION, popup.m_verLabel.text);
@@ -98,8 +97,7 @@ public class PopupSettingTests : PopupTest
 
     static SettingPopup OpenSettingInLobby()
     {
-        Login();
-        LoadScene("Lobby");
+        Lobby();
         return OpenSetting();
     }
 
@@ -124,7 +122,7 @@ public class PopupSettingTests : PopupTest
         long gold = Wealth.Instance.Gold;
         popup.onClickSave();
         Host.Step(0.1f);
-        Assert.IsType<CommonMessagePopup>(Top());
+        Top<CommonMessagePopup>();
 
         Wealth.Instance.AddGold(777);
         popup.onClickLoad();
@@ -139,9 +137,9 @@ public class PopupSettingTests : PopupTest
     {
         var popup = OpenSettingInLobby();
         popup.onClickCoupon();
-        Assert.IsType<CouponPopup>(Top());
+        Top<CouponPopup>();
         popup.onClickHelp();
-        Assert.IsType<HelpBookPopup>(Top());
+        Top<HelpBookPopup>();
 
         long gold = Wealth.Instance.Gold, cash = Wealth.Instance.Cash;
         popup.onClickTempAddWealth();

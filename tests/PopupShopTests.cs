@@ -35,11 +35,10 @@ public class PopupShopTests : PopupTest
     /// </summary>
     static ShopPopup OpenShop(ShopPopup.ShopTabMenu tab)
     {
-        Login();
-        LoadScene("Lobby");
+        Lobby();
         Host.RegisterPrefab("Popup/ShopPopup", () =>
         {
-            var shop = new GameObject("ShopPopup").AddComponent<ShopPopup>();
+            var shop = Make<ShopPopup>();
             shop.m_toggleButtons = Toggles(shop, 4);
             shop.m_layers = new ShopLayerUI[4];
             for (int i = 0; i < 4; i++)
@@ -48,15 +47,15 @@ public class PopupShopTests : PopupTest
         });
         Host.RegisterPrefab("Popup/ShopInfoPopup", () =>
         {
-            var info = new GameObject("ShopInfoPopup").AddComponent<ShopInfoPopup>();
+            var info = Make<ShopInfoPopup>();
             info.m_button = Button(info);
             return info.gameObject;
         });
         Host.RegisterPrefab("Popup/PurchaseResultPopup", () =>
         {
-            var result = new GameObject("PurchaseResultPopup").AddComponent<PurchaseResultPopup>();
+            var result = Make<PurchaseResultPopup>();
             result.m_grid = Child<ScrollViewGrid>(result);
-            var cell = new GameObject("Cell").AddComponent<PurchaseResultCell>();
+            var cell = Make<PurchaseResultCell>();
             cell.m_valueLabel = Child<UILabel>(cell);
             result.m_grid.scrollViewItem = cell.gameObject;
             return result.gameObject;
@@ -79,7 +78,7 @@ public class PopupShopTests : PopupTest
         foreach (var cell in cells)
         {
             cell.onClickInfo();
-            var info = (ShopInfoPopup)Top();
+            var info = Top<ShopInfoPopup>();
             Assert.Equal(cell.Data.extraType != ShopData.ExtraType.Noads, info.m_button.Enabled);
             info.onClickCancel();
         }
@@ -101,10 +100,10 @@ public class PopupShopTests : PopupTest
         Assert.Equal("60", cells[1].m_button.m_valueLabel.text);
         cells[1].onClick();
         Assert.Equal(cash, Wealth.Instance.Cash);
-        Assert.IsType<CommonConfirmGoldPopup>(Top()).onClickOK();
+        Top<CommonConfirmGoldPopup>().onClickOK();
         Assert.Equal(cash - 60, Wealth.Instance.Cash);
         Assert.Equal(2, ItemManager.Instance.GetItemCount(1));
-        Assert.IsType<CommonMessagePopup>(Top());
+        Top<CommonMessagePopup>();
     }
 
     [Fact]
@@ -115,7 +114,7 @@ public class PopupShopTests : PopupTest
         Assert.True(cash < 120);
         Cells<ShopItemCell>(shop, ShopPopup.ShopTabMenu.Item)[0].onClick();
         Top().onClickOK();
-        Assert.IsType<ShopInducePopup>(Top()).onClickOK();
+        Top<ShopInducePopup>().onClickOK();
         Assert.Equal(cash, Wealth.Instance.Cash);
         Assert.Equal(0, ItemManager.Instance.GetItemCount(1));
         Assert.Equal(new[] { false, false, true, false }, Array.ConvertAll(shop.m_layers, l => l.gameObject.activeSelf));
@@ -134,7 +133,7 @@ public class PopupShopTests : PopupTest
         box.onClick();
         Top().onClickOK();
 
-        var result = Assert.IsType<PurchaseResultPopup>(Top());
+        var result = Top<PurchaseResultPopup>();
         int[] gained = Array.ConvertAll(new[] { 1, 2, 3 }, id => PotionManager.Instance.GetPotion(id).count - before[id - 1]);
         var shown = Array.ConvertAll(result.m_grid.GetComponentsInChildren<UILabel>(), l => int.Parse(l.text));
         var granted = Array.FindAll(gained, g => g != 0);

@@ -9,13 +9,6 @@ using Xunit;
 /// </summary>
 public abstract class PopupTest : GameTest
 {
-    protected static T Child<T>(Component parent) where T : Component
-    {
-        var c = new GameObject(typeof(T).Name).AddComponent<T>();
-        c.transform.parent = parent.transform;
-        return c;
-    }
-
     protected static dhToggleButtonsB Toggles(Component parent, int count)
     {
         var toggles = Child<dhToggleButtonsB>(parent);
@@ -23,11 +16,6 @@ public abstract class PopupTest : GameTest
         for (int i = 0; i < count; i++)
             toggles.m_selectObjects[i] = Child<UISprite>(toggles).gameObject;
         return toggles;
-    }
-
-    protected static PopupUI Top()
-    {
-        return PopupUI.popupStack[PopupUI.popupStack.Count - 1];
     }
 }
 
@@ -59,22 +47,21 @@ public class PopupTests : PopupTest
     {
         LoadScene("Lobby");
         Back();
-        var quit = Assert.IsType<QuitPopup>(Top());
+        var quit = Top<QuitPopup>();
         Back();
         Host.Step(0.1f);
         Assert.Empty(PopupUI.popupStack);
         Assert.False(quit);
         Back();
         Assert.False(Host.QuitRequested);
-        Assert.IsType<QuitPopup>(Top()).onClickYes();
+        Top<QuitPopup>().onClickYes();
         Assert.True(Host.QuitRequested);
     }
 
     [Fact]
     public void PopupEveryTypeOpensAsItsViewAboveTheOneBelow()
     {
-        Login();
-        LoadScene("Lobby");
+        Lobby();
         foreach (PopupType type in Enum.GetValues(typeof(PopupType)))
         {
             var popup = PopupUI.ShowPopup(type);
@@ -108,8 +95,7 @@ public class PopupTests : PopupTest
     [Fact]
     public void PopupBackKeyFollowsTheTopPopup()
     {
-        Login();
-        LoadScene("Lobby");
+        Lobby();
         CommonIndicatorManager.Show();
         Back();
         CommonIndicatorManager.Hide();
@@ -117,11 +103,11 @@ public class PopupTests : PopupTest
 
         PopupUI.ShowPopup(PopupType.TutorialTouchGuidePopup);
         Back();
-        Assert.IsType<TutorialTouchGuidePopup>(Top());
+        Top<TutorialTouchGuidePopup>();
 
         var spinning = Push<SpinningRoulette>();
         Back();
-        Assert.IsType<CommonMessagePopup>(Top());
+        Top<CommonMessagePopup>();
         Assert.Contains(spinning, PopupUI.popupStack);
         Back();
         Assert.Same(spinning, Top());
@@ -139,11 +125,10 @@ public class PopupTests : PopupTest
     [Fact]
     public void PopupBackKeyWithoutPopupsFollowsTheScene()
     {
-        Login();
-        LoadScene("Lobby");
+        Lobby();
         SceneTransitionManager.Instance.Show(SceneTransitionManager.Scene.Challenge);
         Back();
-        Assert.IsType<CommonYesNoPopup>(Top()).onClickOK();
+        Top<CommonYesNoPopup>().onClickOK();
         Assert.Equal(SceneTransitionManager.Scene.Lobby, SceneTransitionManager.Instance.scene);
 
         Host.Step(0.1f);
@@ -156,8 +141,7 @@ public class PopupTests : PopupTest
     [Fact]
     public void PopupResumeAfterMoreThanFiveMinutesReturnsToTitle()
     {
-        Login();
-        LoadScene("Lobby");
+        Lobby();
         Host.RegisterScene("Title", () => { });
         Host.Pause(true);
         Assert.Single(UM_NotificationController.Instance.ScheduledNotifications);

@@ -6,8 +6,7 @@ public class PopupTutorialTests : PopupTest
 {
     static TutorialManager Start()
     {
-        Login();
-        LoadScene("Lobby");
+        Lobby();
         TutorialManager.Instance.ShowTutorialGuidePopup();
         return TutorialManager.Instance;
     }
@@ -15,7 +14,7 @@ public class PopupTutorialTests : PopupTest
     static void Finish(TutorialManager tutorial)
     {
         if (tutorial.tutorialData.type == TutorialData.Type.ButtonTutorial)
-            Assert.IsType<TutoriaButtonGuidePopup>(Top()).onClickButton();
+            Top<TutoriaButtonGuidePopup>().onClickButton();
         else
             tutorial.Next();
     }
@@ -35,7 +34,7 @@ public class PopupTutorialTests : PopupTest
         }
         Assert.Equal(10, PlayerPrefs.GetInt(Config.SAVE_TUTORIAL_KEY));
         Assert.True(SMUser.AutoAttack);
-        Assert.IsType<OfflineRewardPopup>(Top()).onClickOK();
+        Top<OfflineRewardPopup>().onClickOK();
         Host.Step(0.1f);
         Assert.IsType<AttendancePopup>(Assert.Single(PopupUI.popupStack));
     }
@@ -63,8 +62,7 @@ public class PopupTutorialTests : PopupTest
     [Fact]
     public void PopupTutorialGuidesMakeWeaponThenTowerMoveOnce()
     {
-        Login();
-        LoadScene("Lobby");
+        Lobby();
         var tutorial = TutorialManager.Instance;
         tutorial.CheckTowerMoveTutorial();
         Assert.Empty(PopupUI.popupStack);

@@ -63,8 +63,7 @@ public class ProfileRuleTests : GameTest
     [Fact]
     public void OfflineRewardUnderAnHourCallsBackAtOnceAndCountsAtMostMaxHours()
     {
-        Login();
-        LoadScene("Lobby");
+        Lobby();
         SMUser user = SMUser.Instance;
         int calls = 0;
         user.LastConnectTime = DateTime.Now.AddMinutes(-59);
@@ -81,8 +80,7 @@ public class ProfileRuleTests : GameTest
     [Fact]
     public void PauseForAnAdSavesNothingAndPushOffSchedulesNone()
     {
-        Login();
-        LoadScene("Lobby");
+        Lobby();
         SMUser.isShowAd = true;
         Host.Pause(true);
         Assert.False(PlayerPrefs.HasKey(Config.SAVE_LAST_CONNECT_TIME_KEY));

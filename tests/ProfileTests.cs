@@ -112,8 +112,7 @@ public class ProfileTests : GameTest
     [Fact]
     public void OfflineRewardPaysByTierAndHoursThenCallsBackWhenItsPopupCloses()
     {
-        Login();
-        LoadScene("Lobby");
+        Lobby();
         SMUser user = SMUser.Instance;
         user.EquipCharacter.EquipWeapon(InventoryManager.Instance.AddWeapon(WeaponTable.GetData(5)));
         user.LastConnectTime = DateTime.Now.AddHours(-3.5);

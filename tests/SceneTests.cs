@@ -34,9 +34,8 @@ public class SceneTests : GameTest
             m.m_tweenAlpha.enabled = false;
             if (wind != null)
             {
-                m.m_windSpine = new GameObject("Wind").AddComponent<SkeletonAnimation>();
+                m.m_windSpine = Child<SkeletonAnimation>(m);
                 m.m_windSpine.skeletonDataAsset = wind;
-                m.m_windSpine.transform.parent = m.transform;
                 m.m_windSpine.gameObject.SetActive(false);
             }
             return m.gameObject;

@@ -21,18 +21,15 @@ public class WidgetFactoryTests : WidgetTest
             row.m_cells = new InventoryCell[6];
             for (int i = 0; i < 6; i++)
             {
-                row.m_cells[i] = Make<InventoryCell>();
-                row.m_cells[i].transform.parent = row.transform;
-                row.m_cells[i].m_selectObject = new GameObject();
-                row.m_cells[i].m_selectObject.transform.parent = row.m_cells[i].transform;
+                row.m_cells[i] = Child<InventoryCell>(row);
+                row.m_cells[i].m_selectObject = Child<UISprite>(row.m_cells[i]).gameObject;
             }
             ui.m_ListView.m_rowItem = row.gameObject;
             ui.m_weaponInfoUI = Make<WeaponInfoUI>();
             ui.m_weaponInfoUI.m_nameLabel = Label();
             ui.m_weaponInfoUI.m_attackValueLabel = Label();
             var material = Make<MaterialCell>();
-            material.m_valueLabel = Label();
-            material.m_valueLabel.transform.parent = material.transform;
+            material.m_valueLabel = Child<UILabel>(material);
             material.gameObject.SetActive(false);
             ui.m_materialItemObject = material.gameObject;
             ui.m_grid = Make<UIGrid>();

@@ -4,20 +4,9 @@ using Xunit;
 
 public abstract class WidgetTest : GameTest
 {
-    protected static void Lobby()
-    {
-        Login();
-        LoadScene("Lobby");
-    }
-
     protected static UILabel Label()
     {
         return Make<UILabel>();
-    }
-
-    protected static T Top<T>() where T : PopupUI
-    {
-        return Assert.IsType<T>(PopupUI.popupStack[PopupUI.popupStack.Count - 1]);
     }
 
     // The shop prefab as far as a tab shows: its toggle buttons.
