@@ -9,7 +9,7 @@ public class AchievementManager : DH_Singleton<AchievementManager>
 {
     private List<Achievement> m_achievements = new List<Achievement>();
     // key : weapon id, value : count made
-    private Dictionary<int, int> m_makeWeaponRecord = new Dictionary<int, int>();
+    private CountStore m_makeWeaponRecord = new CountStore(Config.SAVE_MAKE_WEAPON_RECORD);
 
     /// <summary>
     /// Each row takes its saved state when there is one, else starts fresh.
@@ -86,21 +86,9 @@ public class AchievementManager : DH_Singleton<AchievementManager>
         saveAchievements();
     }
 
-    /// <summary>
-    /// MiniJSON writes the int keys as strings, so they are parsed back. Values come back as long.
-    /// </summary>
     public void LoadMakeWeaponRecord()
     {
-        m_makeWeaponRecord.Clear();
-
-        Dictionary<string, object> saveDicts = Util.ReadSave(Config.SAVE_MAKE_WEAPON_RECORD) as Dictionary<string, object>;
-        if (saveDicts != null)
-        {
-            foreach (KeyValuePair<string, object> pair in saveDicts)
-            {
-                m_makeWeaponRecord.Add(int.Parse(pair.Key), (int)(long)pair.Value);
-            }
-        }
+        m_makeWeaponRecord.Load();
     }
 
     /// <summary>
@@ -108,15 +96,6 @@ public class AchievementManager : DH_Singleton<AchievementManager>
     /// </summary>
     public void AddMakeWeaponRecord(int weaponId)
     {
-        if (m_makeWeaponRecord.ContainsKey(weaponId))
-        {
-            m_makeWeaponRecord[weaponId]++;
-        }
-        else
-        {
-            m_makeWeaponRecord.Add(weaponId, 1);
-        }
-
-        Util.WriteSave(Config.SAVE_MAKE_WEAPON_RECORD, m_makeWeaponRecord);
+        m_makeWeaponRecord.Add(weaponId, 1);
     }
 }

@@ -8,33 +8,15 @@ using UnityEngine;
 /// </summary>
 public class InventoryManager : DH_Singleton<InventoryManager>
 {
-    // key : material id, value : count
-    private Dictionary<int, int> m_materials = new Dictionary<int, int>();
+    private CountStore m_materials = new CountStore(Config.SAVE_MATERIAL_KEY);
     private List<Weapon> m_weapons = new List<Weapon>();
 
     public int HighWeaponID { get; private set; }
 
     #region Material
-    /// <summary>
-    /// MiniJSON writes the int keys as strings, so they are parsed back. Values come back as long.
-    /// </summary>
     public void LoadMaterial()
     {
-        m_materials.Clear();
-
-        Dictionary<string, object> saveDicts = Util.ReadSave(Config.SAVE_MATERIAL_KEY) as Dictionary<string, object>;
-        if (saveDicts != null)
-        {
-            foreach (KeyValuePair<string, object> pair in saveDicts)
-            {
-                m_materials.Add(int.Parse(pair.Key), (int)(long)pair.Value);
-            }
-        }
-    }
-
-    private void SaveMaterial()
-    {
-        Util.WriteSave(Config.SAVE_MATERIAL_KEY, m_materials);
+        m_materials.Load();
     }
 
     /// <summary>
@@ -42,26 +24,12 @@ public class InventoryManager : DH_Singleton<InventoryManager>
     /// </summary>
     public void AddMaterial(int id, int count)
     {
-        if (m_materials.ContainsKey(id))
-        {
-            m_materials[id] += count;
-        }
-        else
-        {
-            m_materials.Add(id, count);
-        }
-
-        SaveMaterial();
+        m_materials.Add(id, count);
     }
 
     public int GetMaterialCount(int id)
     {
-        if (m_materials.ContainsKey(id))
-        {
-            return m_materials[id];
-        }
-
-        return 0;
+        return m_materials.Get(id);
     }
 
     /// <summary>
