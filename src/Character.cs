@@ -70,7 +70,8 @@ public class Character : Nullable
     }
 
     /// <summary>
-    /// Holds the weapon; saves the character unless told not to (the first run saves once after).
+    /// Holds the weapon; saves the character unless told not to (the first run saves once after),
+    /// then sends OnChangeEquipWeapon to every live object so the views showing it redraw.
     /// </summary>
     public void EquipWeapon(Weapon weapon, bool save = true)
     {
@@ -78,6 +79,11 @@ public class Character : Nullable
         if (save)
         {
             SMUser.Instance.SaveCharacterData();
+        }
+
+        foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
+        {
+            go.SendMessage("OnChangeEquipWeapon", SendMessageOptions.DontRequireReceiver);
         }
     }
 

@@ -24,6 +24,11 @@ public class QuickSlotUI : MonoBehaviour
         DH_Singleton<QuickSlotManager>.Instance.OnChangeSlot += Instance_OnChangeSlot;
     }
 
+    void Start()
+    {
+        Refresh();
+    }
+
     void OnDisable()
     {
         DH_Singleton<QuickSlotManager>.Instance.OnChangeSlot -= Instance_OnChangeSlot;

@@ -87,6 +87,7 @@ public class WidgetLobbyTests : WidgetTest
             cells[i].m_equipObject = new GameObject();
         }
         ui.m_cells = cells;
+        var first = SMUser.Instance.EquipCharacter.equipWeapon;
         var weapon = InventoryManager.Instance.AddWeapon(WeaponTable.GetData(3));
 
         cells[1].onClick();
@@ -94,12 +95,15 @@ public class WidgetLobbyTests : WidgetTest
         ui.SetSelectSlotWeapon(weapon);
         Assert.Equal("sword_3", cells[1].m_iconSprite.spriteName);
         Assert.False(cells[1].m_equipObject.activeSelf || cells[0].m_iconSprite.gameObject.activeSelf);
+        cells[0].onClick();
+        ui.SetSelectSlotWeapon(first);
 
         ui.type = QuickSlotUI.Type.Equip;
+        Host.Step(0.1f);
+        Assert.True(cells[0].m_equipObject.activeSelf);
         cells[1].onClick();
-        ui.Refresh();
         Assert.Same(weapon, SMUser.Instance.EquipCharacter.equipWeapon);
-        Assert.True(cells[1].m_equipObject.activeSelf);
+        Assert.Equal(new[] { false, true }, System.Array.ConvertAll(cells, c => c.m_equipObject.activeSelf));
 
         QuickSlotManager.Instance.LoadQuickSlot();
         Assert.Same(weapon, QuickSlotManager.Instance.GetSlot(1));
