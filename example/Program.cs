@@ -61,6 +61,7 @@ static class Program
                 tutorial.Next();
             Host.Step(0.1f);
         }
+        Host.Run(2f);
         Lobby("tutorial step " + tutorial.TutorialID);
         Find<ThumbnailBoxUI>().m_cells[0].onClick();
         Host.Run(2f);
@@ -88,12 +89,21 @@ static class Program
         RunTo("Lobby");
         Lobby("back");
 
+        // The inventory screen (not in the files) puts the weapons in the slots; the lobby's slot
+        // bar equips the one tapped.
+        var held = SMUser.Instance.EquipCharacter.equipWeapon;
+        QuickSlotManager.Instance.SetSlot(0, InventoryManager.Instance.GetWeapon(held.Key + 1));
+        QuickSlotManager.Instance.SetSlot(2, held);
+        Say("slots " + Slots());
+        Find<QuickSlotUI>().m_cells[0].onClick();
+        Say("tap slot 0: " + Slots());
+
         Console.WriteLine("== restart on the same data");
         Host.Reset();
         Boot();
         TitleToLobby();
         Say("kept: music " + (PlayerPrefsManager.IsOnMusic() ? "on" : "off") + ", tutorial step " + TutorialManager.Instance.TutorialID
-            + ", material1 x" + InventoryManager.Instance.GetMaterialCount(1) + ", best weapon " + InventoryManager.Instance.HighWeaponID);
+            + ", material1 x" + InventoryManager.Instance.GetMaterialCount(1) + ", best weapon " + InventoryManager.Instance.HighWeaponID + ", slots " + Slots());
         return 0;
     }
 
@@ -186,6 +196,11 @@ static class Program
             + "  potions " + string.Join("/", Find<PotionsUI>().m_buttons.Select(b => Text(b.m_valueLabel) + (b.m_timerUI.isPlay ? " (" + Text(b.m_timerUI.m_timerLabel) + ")" : "")))
             + "  boxes " + string.Join("/", Find<ThumbnailBoxUI>().m_cells.Select(c => Text(c.m_countLabel)))
             + "  popups: " + Popups());
+    }
+
+    static string Slots()
+    {
+        return string.Join(" ", Find<QuickSlotUI>().m_cells.Select(c => c.m_iconSprite.gameObject.activeSelf ? c.m_iconSprite.spriteName + (c.m_equipObject.activeSelf ? " (equipped)" : "") : "-"));
     }
 
     static void Shop(ShopPopup shop)

@@ -16,8 +16,7 @@ static class Scenes
             splash.uiRoot = splash.gameObject.AddComponent<UIRoot>();
             splash.uiCamera = Make<Camera>("Camera");
             splash.m_logo1 = Fade("Logo1", splash.transform, false);
-            var second = Make<Transform>("SecondLogo", splash.transform, false);
-            splash.m_lornerenLogoObject = second.gameObject;
+            var second = splash.m_lornerenLogoObject.transform;
             splash.m_logo2 = Fade("Logo2", second, true);
             splash.m_logo2BG = Fade("Logo2BG", second, true);
             foreach (var logo in new[] { splash.m_logo1, splash.m_logo2 })
@@ -26,7 +25,6 @@ static class Scenes
         Scene("Title", () =>
         {
             var title = Make<TitleUI>("TitleUI");
-            title.m_touchScreen = Make<Transform>("TouchScreen", title.transform, false).gameObject;
             var logo = Fade("Logo", title.transform, false);
             logo.AddOnFinished(title.FinishedLogoTweenAlpha);
             title.m_logoObject = logo.gameObject;
@@ -87,12 +85,7 @@ static class Scenes
             var factory = Make<WeaponFactoryUI>("WeaponFactoryUI");
             factory.m_ListView = Make<CUIListView>("ListView", factory.transform);
             var row = Make<InventoryRowCell>("Row", factory.transform, false);
-            row.m_cells = Enumerable.Range(0, WeaponFactoryUI.DEFAULT_COL).Select(i =>
-            {
-                var cell = Make<InventoryCell>("Cell" + i, row.transform);
-                cell.m_selectObject = Make<Transform>("Select", cell.transform, false).gameObject;
-                return cell;
-            }).ToArray();
+            row.m_cells = Enumerable.Range(0, WeaponFactoryUI.DEFAULT_COL).Select(i => Make<InventoryCell>("Cell" + i, row.transform)).ToArray();
             factory.m_ListView.m_rowItem = row.gameObject;
             factory.m_weaponInfoUI = Make<WeaponInfoUI>("WeaponInfoUI", factory.transform);
             factory.m_makeEffectSpine = Make<SkeletonAnimation>("MakeEffect", factory.transform, false);
@@ -123,10 +116,9 @@ static class Scenes
             var cellTypes = new[] { typeof(ShopItemCell), typeof(ShopGoldCell), typeof(ShopDiaCell), typeof(ShopPackageCell) };
             shop.m_layers = Enumerable.Range(0, cellTypes.Length).Select(i =>
             {
-                var layer = Make<ShopLayerUI>("Layer" + (ShopPopup.ShopTabMenu)i, shop.transform);
+                var layer = Make<ShopLayerUI>("Layer" + (ShopPopup.ShopTabMenu)i, shop.transform, false);
                 layer.type = (ShopData.Type)Enum.Parse(typeof(ShopData.Type), ((ShopPopup.ShopTabMenu)i).ToString());
                 layer.m_scrollView = Make<UIScrollView>("ScrollView", layer.transform);
-                layer.m_scrollViewGrid = Make<ScrollViewGrid>("Grid", layer.m_scrollView.transform);
                 layer.m_scrollViewGrid.scrollViewItem = Make(cellTypes[i], cellTypes[i].Name, null, true).gameObject;
                 return layer;
             }).ToArray();
@@ -142,7 +134,6 @@ static class Scenes
             var ui = Make<UIManager>("UIManager");
             ui.uiRoot = ui.gameObject.AddComponent<UIRoot>();
             ui.uiCamera = Make<Camera>("UICamera");
-            ui.BackGround = new GameObject("BackGround");
             ui.ManualWidth = 1136;
             ui.ManualHeight = 640;
             build();
@@ -154,8 +145,10 @@ static class Scenes
         return (T)Make(typeof(T), name, parent, active);
     }
 
-    // A new object holding the component, and the widgets its fields name (labels, sprites, buttons,
-    // timers, toggles, counters, info panels), as its prefab holds them.
+    // A new object holding the component, and what its fields name, as its prefab holds them: the
+    // widgets (labels, sprites, buttons, timers, toggles, counters, grids, guides, info panels) and
+    // an inactive child for each GameObject that the view switches on. A guide's arrow blinks; a
+    // popup's grid lists reward cells, the package info's its contents (the shop sets its tabs').
     static Component Make(Type type, string name, Transform parent, bool active)
     {
         var go = new GameObject(name);
@@ -164,13 +157,28 @@ static class Scenes
         var component = go.GetComponent(type) ?? go.AddComponent(type);
         if (component is PopupUI)
             go.AddComponent<UIPanel>();
+        if (component is TutorialButtonObject guide)
+        {
+            guide.m_tweenAlpha = Fade("Arrow", go.transform, true);
+            guide.m_arrowSprite = guide.m_tweenAlpha.GetComponent<UISprite>();
+        }
+        if (component is ScrollViewGrid grid && parent.GetComponent<PopupUI>())
+            grid.scrollViewItem = Make(parent.GetComponent<ShopInfoPopup>() ? typeof(ShopInfoCell) : typeof(PurchaseResultCell), "Cell", null, true).gameObject;
         foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
-            if (field.GetValue(component) == null && new[] { typeof(UILabel), typeof(UISprite), typeof(dhUIButton), typeof(TimerUI), typeof(dhToggleButtonsB), typeof(CountingButtonUI), typeof(WeaponInfoUI) }.Contains(field.FieldType))
+            if (field.GetValue(component) != null)
+                continue;
+            if (field.FieldType == typeof(GameObject))
+                field.SetValue(component, Make<Transform>(field.Name, go.transform, false).gameObject);
+            else if (new[] { typeof(UILabel), typeof(UISprite), typeof(dhUIButton), typeof(TimerUI), typeof(dhToggleButtonsB), typeof(CountingButtonUI), typeof(ScrollViewGrid), typeof(TutorialButtonObject), typeof(Typewriter), typeof(WeaponInfoUI) }.Contains(field.FieldType))
                 field.SetValue(component, Make(field.FieldType, field.Name, go.transform, true));
         }
         if (component is dhToggleButtonsB toggles)
-            toggles.m_selectObjects = Enumerable.Range(0, 4).Select(i => Make<Transform>("Select" + i, go.transform, false).gameObject).ToArray();
+        {
+            // A select mark for each button: a language each, a shop tab each, else on and off.
+            int marks = name == "m_langButtons" ? Enum.GetValues(typeof(LangPack.LangType)).Length : name == "m_toggleButtons" ? (int)ShopPopup.ShopTabMenu.None : 2;
+            toggles.m_selectObjects = Enumerable.Range(0, marks).Select(i => Make<Transform>("Select" + i, go.transform, false).gameObject).ToArray();
+        }
         return component;
     }
 

@@ -12,17 +12,23 @@ public class TutoriaButtonGuidePopupData : PopupData
 }
 
 /// <summary>
-/// Tutorial step with a button: tapping it closes the guide and runs the data's callback. The back
-/// key does not close it, so the step cannot be skipped.
+/// Tutorial step with a button: types out the current step's text; tapping it closes the guide and
+/// runs the data's callback. The back key does not close it, so the step cannot be skipped.
 /// </summary>
 public class TutoriaButtonGuidePopup : PopupUI
 {
+    public TutorialButtonObject m_guideObject;
     TutoriaButtonGuidePopupData m_data;
 
     public override void SetPopupInfo(PopupType popupType, PopupData popupData, System.Action okAction = null, System.Action cancelAction = null, object param = null)
     {
         m_data = popupData as TutoriaButtonGuidePopupData;
         isAndroidBackButtonClose = false;
+        if (m_guideObject)
+        {
+            m_guideObject.Show();
+            m_guideObject.Show(DH_Singleton<TutorialManager>.Instance.tutorialData.descript, null);
+        }
 
         base.SetPopupInfo(popupType, popupData, okAction, cancelAction, param);
     }

@@ -82,6 +82,19 @@ public abstract class GameTest
         return c;
     }
 
+    /// <summary>
+    /// A grid under the parent that lists PurchaseResultCells, as the reward popups hold it.
+    /// </summary>
+    protected static ScrollViewGrid RewardGrid(Component parent)
+    {
+        var grid = Child<ScrollViewGrid>(parent);
+        var cell = Make<PurchaseResultCell>();
+        cell.m_iconSprite = Child<UISprite>(cell);
+        cell.m_valueLabel = Child<UILabel>(cell);
+        grid.scrollViewItem = cell.gameObject;
+        return grid;
+    }
+
     protected static PopupUI Top()
     {
         return PopupUI.popupStack[PopupUI.popupStack.Count - 1];

@@ -49,15 +49,16 @@ public class PopupShopTests : PopupTest
         {
             var info = Make<ShopInfoPopup>();
             info.m_button = Button(info);
+            info.m_grid = Child<ScrollViewGrid>(info);
+            var cell = Make<ShopInfoCell>();
+            cell.m_valueLabel = Child<UILabel>(cell);
+            info.m_grid.scrollViewItem = cell.gameObject;
             return info.gameObject;
         });
         Host.RegisterPrefab("Popup/PurchaseResultPopup", () =>
         {
             var result = Make<PurchaseResultPopup>();
-            result.m_grid = Child<ScrollViewGrid>(result);
-            var cell = Make<PurchaseResultCell>();
-            cell.m_valueLabel = Child<UILabel>(cell);
-            result.m_grid.scrollViewItem = cell.gameObject;
+            result.m_grid = RewardGrid(result);
             return result.gameObject;
         });
         var popup = (ShopPopup)SMUser.Instance.ShowShopPopup(new ShopPopupData(tab));
@@ -80,6 +81,7 @@ public class PopupShopTests : PopupTest
             cell.onClickInfo();
             var info = Top<ShopInfoPopup>();
             Assert.Equal(cell.Data.extraType != ShopData.ExtraType.Noads, info.m_button.Enabled);
+            Assert.Equal(Array.ConvertAll(cell.Data.RewardValues, v => v.ToString()), Array.ConvertAll(info.m_grid.GetComponentsInChildren<ShopInfoCell>(), c => c.m_valueLabel.text));
             info.onClickCancel();
         }
         Assert.Contains(cells, c => c.Data.extraType == ShopData.ExtraType.None);

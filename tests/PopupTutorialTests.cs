@@ -4,9 +4,28 @@ using Xunit;
 
 public class PopupTutorialTests : PopupTest
 {
+    static TutorialButtonObject Guide(Component popup)
+    {
+        var guide = Child<TutorialButtonObject>(popup);
+        guide.m_typewriter = Child<Typewriter>(guide);
+        return guide;
+    }
+
     static TutorialManager Start()
     {
         Lobby();
+        Host.RegisterPrefab("Popup/TutoriaButtonGuidePopup", () =>
+        {
+            var popup = Make<TutoriaButtonGuidePopup>();
+            popup.m_guideObject = Guide(popup);
+            return popup.gameObject;
+        });
+        Host.RegisterPrefab("Popup/TutorialTouchGuidePopup", () =>
+        {
+            var popup = Make<TutorialTouchGuidePopup>();
+            popup.m_guideObject = Guide(popup);
+            return popup.gameObject;
+        });
         TutorialManager.Instance.ShowTutorialGuidePopup();
         return TutorialManager.Instance;
     }
@@ -29,6 +48,8 @@ public class PopupTutorialTests : PopupTest
             Assert.Equal(id, tutorial.TutorialID);
             Assert.Equal(id > 6 ? 7 : id > 3 ? 4 : 0, PlayerPrefs.GetInt(Config.SAVE_TUTORIAL_KEY));
             Assert.IsType(tutorial.tutorialData.type == TutorialData.Type.ButtonTutorial ? typeof(TutoriaButtonGuidePopup) : typeof(TutorialTouchGuidePopup), Top());
+            Host.Run(2f);
+            Assert.Equal(tutorial.tutorialData.descript, Assert.Single(Top().GetComponentsInChildren<UILabel>()).text);
             Assert.False(SMUser.AutoAttack);
             Finish(tutorial);
         }

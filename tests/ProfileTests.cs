@@ -113,6 +113,12 @@ public class ProfileTests : GameTest
     public void OfflineRewardPaysByTierAndHoursThenCallsBackWhenItsPopupCloses()
     {
         Lobby();
+        Host.RegisterPrefab("Popup/OfflineRewardPopup", () =>
+        {
+            var prefab = Make<OfflineRewardPopup>();
+            prefab.m_grid = RewardGrid(prefab);
+            return prefab.gameObject;
+        });
         SMUser user = SMUser.Instance;
         user.EquipCharacter.EquipWeapon(InventoryManager.Instance.AddWeapon(WeaponTable.GetData(5)));
         user.LastConnectTime = DateTime.Now.AddHours(-3.5);
@@ -121,7 +127,9 @@ public class ProfileTests : GameTest
         Assert.Equal(2000 + 3 * 300, Wealth.Instance.Gold);
         Assert.Equal(1, Wealth.Instance.Cash);
         Assert.Equal(11, PotionManager.Instance.GetPotion(1).count);
-        PopupUI popup = Assert.IsType<OfflineRewardPopup>(Assert.Single(PopupUI.popupStack));
+        var popup = Assert.IsType<OfflineRewardPopup>(Assert.Single(PopupUI.popupStack));
+        var potion = Assert.Single(popup.m_grid.GetComponentsInChildren<PurchaseResultCell>(), c => c.m_iconSprite.spriteName == PotionTable.GetData(1).IconFileName);
+        Assert.Equal("1", potion.m_valueLabel.text);
         Assert.False(called);
         popup.onClickOK();
         Host.Step(0.1f);
