@@ -80,11 +80,7 @@ public class Character : Nullable
         {
             SMUser.Instance.SaveCharacterData();
         }
-
-        foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
-        {
-            go.SendMessage("OnChangeEquipWeapon", SendMessageOptions.DontRequireReceiver);
-        }
+        Util.SendMessageToAll("OnChangeEquipWeapon");
     }
 
     /// <summary>

@@ -71,10 +71,6 @@ public static class LangPack
     public static void ChangeLangType(LangType type)
     {
         PlayerPrefs.SetInt(LANG_TYPE_KEY, (int)type);
-
-        foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
-        {
-            go.SendMessage("OnChangeLang", SendMessageOptions.DontRequireReceiver);
-        }
+        Util.SendMessageToAll("OnChangeLang");
     }
 }

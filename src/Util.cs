@@ -5,8 +5,8 @@ using Spine.Unity;
 
 /// <summary>
 /// Small helpers shared by the game: the cipher of the saved progress and its reading and writing,
-/// enum parsing, a weighted random pick, depths and sprites of the views, and the letterbox of the
-/// cameras.
+/// enum parsing, a weighted random pick, depths and sprites of the views, the letterbox of the
+/// cameras, and a message to every live object.
 /// </summary>
 public static class Util
 {
@@ -154,5 +154,16 @@ public static class Util
     public static string GetRewardTypeIconFileName(RewardType type)
     {
         return string.Format("icon_{0}", type.ToString().ToLower());
+    }
+
+    /// <summary>
+    /// Sends the message to every live object, as the views listening for a change expect.
+    /// </summary>
+    public static void SendMessageToAll(string message)
+    {
+        foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
+        {
+            go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+        }
     }
 }
