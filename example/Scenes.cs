@@ -148,7 +148,8 @@ static class Scenes
     // A new object holding the component, and what its fields name, as its prefab holds them: the
     // widgets (labels, sprites, buttons, timers, toggles, counters, grids, guides, info panels) and
     // an inactive child for each GameObject that the view switches on. A guide's arrow blinks; a
-    // popup's grid lists reward cells, the package info's its contents (the shop sets its tabs').
+    // popup's grid lists reward cells, the package info's and the offline reward's info cells (the
+    // shop sets its tabs').
     static Component Make(Type type, string name, Transform parent, bool active)
     {
         var go = new GameObject(name);
@@ -163,7 +164,7 @@ static class Scenes
             guide.m_arrowSprite = guide.m_tweenAlpha.GetComponent<UISprite>();
         }
         if (component is ScrollViewGrid grid && parent.GetComponent<PopupUI>())
-            grid.scrollViewItem = Make(parent.GetComponent<ShopInfoPopup>() ? typeof(ShopInfoCell) : typeof(PurchaseResultCell), "Cell", null, true).gameObject;
+            grid.scrollViewItem = Make(parent.GetComponent<ShopInfoPopup>() || parent.GetComponent<OfflineRewardPopup>() ? typeof(ShopInfoCell) : typeof(PurchaseResultCell), "Cell", null, true).gameObject;
         foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
             if (field.GetValue(component) != null)

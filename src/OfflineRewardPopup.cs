@@ -19,7 +19,7 @@ public class OfflineRewardPopupData : PopupData
 }
 
 /// <summary>
-/// Shows the hours, the gold and a PurchaseResultCell per table reward.
+/// Shows the hours, the gold and a ShopInfoCell per table reward.
 /// </summary>
 public class OfflineRewardPopup : PopupUI
 {
@@ -38,10 +38,10 @@ public class OfflineRewardPopup : PopupUI
             {
                 foreach (KeyValuePair<int, int> pair in data.rewards)
                 {
-                    PurchaseResultCell cell = m_grid.CreateItem<PurchaseResultCell>();
+                    ShopInfoCell cell = m_grid.CreateItem<ShopInfoCell>();
                     if (cell)
                     {
-                        cell.Show(new PurchaseResult(OfflineRewardInfoTable.GetRewardType(pair.Key), OfflineRewardInfoTable.GetRewardId(pair.Key), pair.Value));
+                        cell.Show(OfflineRewardInfoTable.GetRewardType(pair.Key), OfflineRewardInfoTable.GetRewardId(pair.Key), pair.Value);
                     }
                 }
                 m_grid.reposition();

@@ -95,6 +95,16 @@ public abstract class GameTest
         return grid;
     }
 
+    protected static ScrollViewGrid InfoGrid(Component parent)
+    {
+        var grid = Child<ScrollViewGrid>(parent);
+        var cell = Make<ShopInfoCell>();
+        cell.m_iconSprite = Child<UISprite>(cell);
+        cell.m_valueLabel = Child<UILabel>(cell);
+        grid.scrollViewItem = cell.gameObject;
+        return grid;
+    }
+
     protected static PopupUI Top()
     {
         return PopupUI.popupStack[PopupUI.popupStack.Count - 1];

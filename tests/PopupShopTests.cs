@@ -49,10 +49,7 @@ public class PopupShopTests : PopupTest
         {
             var info = Make<ShopInfoPopup>();
             info.m_button = Button(info);
-            info.m_grid = Child<ScrollViewGrid>(info);
-            var cell = Make<ShopInfoCell>();
-            cell.m_valueLabel = Child<UILabel>(cell);
-            info.m_grid.scrollViewItem = cell.gameObject;
+            info.m_grid = InfoGrid(info);
             return info.gameObject;
         });
         Host.RegisterPrefab("Popup/PurchaseResultPopup", () =>

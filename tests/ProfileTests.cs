@@ -116,7 +116,7 @@ public class ProfileTests : GameTest
         Host.RegisterPrefab("Popup/OfflineRewardPopup", () =>
         {
             var prefab = Make<OfflineRewardPopup>();
-            prefab.m_grid = RewardGrid(prefab);
+            prefab.m_grid = InfoGrid(prefab);
             return prefab.gameObject;
         });
         SMUser user = SMUser.Instance;
@@ -128,8 +128,9 @@ public class ProfileTests : GameTest
         Assert.Equal(1, Wealth.Instance.Cash);
         Assert.Equal(11, PotionManager.Instance.GetPotion(1).count);
         var popup = Assert.IsType<OfflineRewardPopup>(Assert.Single(PopupUI.popupStack));
-        var potion = Assert.Single(popup.m_grid.GetComponentsInChildren<PurchaseResultCell>(), c => c.m_iconSprite.spriteName == PotionTable.GetData(1).IconFileName);
-        Assert.Equal("1", potion.m_valueLabel.text);
+        var cells = popup.m_grid.GetComponentsInChildren<ShopInfoCell>();
+        Assert.Equal("1", Assert.Single(cells, c => c.m_iconSprite.spriteName == PotionTable.GetData(1).IconFileName).m_valueLabel.text);
+        Assert.Equal("1", Assert.Single(cells, c => c.m_iconSprite.spriteName == "icon_diamond").m_valueLabel.text);
         Assert.False(called);
         popup.onClickOK();
         Host.Step(0.1f);
