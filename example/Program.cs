@@ -89,10 +89,11 @@ static class Program
         RunTo("Lobby");
         Lobby("back");
 
-        // The inventory screen (not in the files) puts the weapons in the slots; the lobby's slot
-        // bar equips the one tapped.
+        // The inventory screen (not in the files) puts held weapons in the slots: the starting
+        // weapon (key 1) or, while that one is equipped, the first made one (key 2), and the
+        // equipped one. The lobby's slot bar equips the one tapped.
         var held = SMUser.Instance.EquipCharacter.equipWeapon;
-        QuickSlotManager.Instance.SetSlot(0, InventoryManager.Instance.GetWeapon(held.Key + 1));
+        QuickSlotManager.Instance.SetSlot(0, InventoryManager.Instance.GetWeapon(held.Key == 1 ? 2 : 1) ?? held);
         QuickSlotManager.Instance.SetSlot(2, held);
         Say("slots " + Slots());
         Find<QuickSlotUI>().m_cells[0].onClick();
