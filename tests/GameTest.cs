@@ -95,6 +95,10 @@ public abstract class GameTest
         return grid;
     }
 
+    /// <summary>
+    /// A grid under the parent that lists ShopInfoCells, as the package info and offline reward
+    /// popups hold it.
+    /// </summary>
     protected static ScrollViewGrid InfoGrid(Component parent)
     {
         var grid = Child<ScrollViewGrid>(parent);
