@@ -115,7 +115,7 @@ public class AlignItem : MonoBehaviour
 			switch(Type)
 			{
 			case ItemType.Collider:
-				height = colliderCached.bounds.size.y;
+				height = gameObject.GetComponent<BoxCollider2D>().size.y;
 				break;
 			case ItemType.Label:
 				height = GetComponent<UILabel>().printedSize.y;

@@ -47,7 +47,7 @@ public class AutoNguiSpriteAnim : MonoBehaviour
 
         targetSprite = GetComponent<UISprite>();
         currentIndex = 0;
-        if (defaultSpriteName != string.Empty)
+        if (defaultSpriteName == string.Empty && spriteList.Length > 0)
         {
             targetSprite.spriteName = prefix + spriteList[currentIndex];
         }
@@ -101,7 +101,8 @@ public class AutoNguiSpriteAnim : MonoBehaviour
 
     public void Play()
     {
-        currentIndex = 0;
+        // The first tick advances to frame 0, so it is shown first.
+        currentIndex = -1;
         m_loopCount = 0;
         m_isPlaying = true;
 

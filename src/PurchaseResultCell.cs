@@ -22,6 +22,10 @@ public class PurchaseResultCell : RHMonoBehaviour
             m_boxSpine.Initialize(true);
             m_boxSpine.state.SetAnimation(0, "idle", true);
         }
+        if (m_iconSprite)
+        {
+            m_iconSprite.cachedGameObject.SetActive(false);
+        }
         if (m_valueLabel)
         {
             m_valueLabel.text = string.Format("{0}", value);
@@ -30,6 +34,10 @@ public class PurchaseResultCell : RHMonoBehaviour
 
     public void Show(string iconFileName, int value)
     {
+        if (m_boxSpine)
+        {
+            m_boxSpine.gameObject.SetActive(false);
+        }
         if (m_iconSprite)
         {
             m_iconSprite.cachedGameObject.SetActive(true);

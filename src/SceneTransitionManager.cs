@@ -76,14 +76,15 @@ public class SceneTransitionManager : MonoBehaviour
     {
         if (m_tweenAlpha)
         {
-            // The callback is cleared after it runs, so each fade fires its callback at most once.
+            // The callback is cleared before it runs, so each fade fires its callback at most once
+            // and a Hide called from it keeps its own callback.
             m_tweenAlpha.AddOnFinished(delegate () {
-                if (m_callback != null)
-                {
-                    m_callback();
-                }
-
+                System.Action callback = m_callback;
                 m_callback = null;
+                if (callback != null)
+                {
+                    callback();
+                }
             });
         }
     }
@@ -136,8 +137,8 @@ public class SceneTransitionManager : MonoBehaviour
             m_windSpine.gameObject.SetActive(true);
             m_windSpine.Initialize(true);
             m_windSpine.state.SetAnimation(0, "animation", false);
-            // The handler is added on every wind Show and never removed, so earlier callbacks can
-            // fire again on later completions.
+            // Initialize(true) above makes a fresh state, so the handler of an earlier Show goes
+            // with the old state.
             m_windSpine.state.Complete += delegate (Spine.TrackEntry trackEntry) {
                 if (finishedCallback != null)
                 {

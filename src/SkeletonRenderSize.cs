@@ -80,11 +80,11 @@ public class SkeletonRenderSize : MonoBehaviour
 
     public void SetScale(float scale,bool isFlip = false)
     {
-        // Mirrors the offset when the flip changes, but m_isflip is never updated, so every call
-        // with isFlip true mirrors it again.
+        // Mirrors the offset when the flip changes.
         if (isFlip != m_isflip)
         {
             modelOffset.x *= -1f;
+            m_isflip = isFlip;
         }
         
         // Multiplies the current values, so repeated calls compound: scaling by 2 and then by 2

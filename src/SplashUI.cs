@@ -44,6 +44,8 @@ public class SplashUI : MonoBehaviour
 			realW = tmp;
 			realx = (1f - realW) / 2;
 		}
+
+		Util.SetScissorRect(uiCamera, new Rect(realx, realy, realW, realH));
 	}
 
 	// Use this for initialization

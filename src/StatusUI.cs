@@ -86,33 +86,34 @@ public class StatusUI : MonoBehaviour
     /// </summary>
     public void SelectAwaken(AwakenData awakenData)
     {
-        // Requires Show to have been called first; this branch also reads m_character.AwakenData
-        // without checking it.
+        // Requires Show to have been called first; a character with no awakening data counts its
+        // bonus as 0, as Character does.
         if (m_character && awakenData)
         {
+            AwakenData awaken = m_character.AwakenData;
             if (m_selectAwakenValueLabel)
             {
                 m_selectAwakenValueLabel.text = awakenData.name;
             }
             if (m_selectAttackValueLabel)
             {
-                m_selectAttackValueLabel.text = string.Format("{0}", m_character.Attack - m_character.AwakenData.TotalAttack + awakenData.TotalAttack);
+                m_selectAttackValueLabel.text = string.Format("{0}", m_character.Attack - (awaken ? awaken.TotalAttack : 0) + awakenData.TotalAttack);
             }
             if (m_selectAttackSpeedValueLabel)
             {
-                m_selectAttackSpeedValueLabel.text = string.Format("{0:0.000}", m_character.AttackSpeed - m_character.AwakenData.TotalAttackSpeed + awakenData.TotalAttackSpeed);
+                m_selectAttackSpeedValueLabel.text = string.Format("{0:0.000}", m_character.AttackSpeed - (awaken ? awaken.TotalAttackSpeed : 0f) + awakenData.TotalAttackSpeed);
             }
             if (m_selectHpValueLabel)
             {
-                m_selectHpValueLabel.text = string.Format("{0}", m_character.HP - m_character.AwakenData.TotalHP + awakenData.TotalHP);
+                m_selectHpValueLabel.text = string.Format("{0}", m_character.HP - (awaken ? awaken.TotalHP : 0) + awakenData.TotalHP);
             }
             if (m_selectCriticalDamageValueLabel)
             {
-                m_selectCriticalDamageValueLabel.text = string.Format("{0:0.##}%", (m_character.CriticalDamage - m_character.AwakenData.TotalCriticalDamage + awakenData.TotalCriticalDamage) * 100);
+                m_selectCriticalDamageValueLabel.text = string.Format("{0:0.##}%", (m_character.CriticalDamage - (awaken ? awaken.TotalCriticalDamage : 0f) + awakenData.TotalCriticalDamage) * 100);
             }
             if (m_selectCriticalValueLabel)
             {
-                m_selectCriticalValueLabel.text = string.Format("{0:0.##}%", (m_character.CriticalRate - m_character.AwakenData.TotalCriticalRate + awakenData.TotalCriticalRate) * 100);
+                m_selectCriticalValueLabel.text = string.Format("{0:0.##}%", (m_character.CriticalRate - (awaken ? awaken.TotalCriticalRate : 0f) + awakenData.TotalCriticalRate) * 100);
             }
         }
         else

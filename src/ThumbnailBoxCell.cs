@@ -101,7 +101,8 @@ public class ThumbnailBoxCell : MonoBehaviour
     private void openNormalBox()
     {
         Box box = SMUser.Instance.GetBox(BoxID);
-        if (box)
+        // An ad box opens only through onClick, after its ad.
+        if (box && box.Data.type != BoxType.Ad)
         {
             openBox(box);
         }

@@ -490,7 +490,7 @@ public class UnitUI : RHMonoBehaviour
 			}
 
 			// The callback ends attack mode so Update stops firing attacks.
-			m_unit.AddHP(damage, () => {
+			m_unit.AddHP(-damage, () => {
 
 				m_mode = Mode.None;
 

@@ -52,9 +52,8 @@ public class WeaponFactoryUI : UI_Singleton<WeaponFactoryUI>
 
     public int OnGetItemCount()
     {
-        // Returns the weapon count, not the row count, while OnUpdateItem packs DEFAULT_COL
-        // weapons per row; rows past the data simply render empty.
-        return WeaponTable.Datas.Count;
+        // The row count, rounded up: OnUpdateItem packs DEFAULT_COL weapons per row from entry 1 on.
+        return (WeaponTable.Datas.Count - 1 + DEFAULT_COL - 1) / DEFAULT_COL;
     }
 
     void Start()

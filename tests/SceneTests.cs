@@ -69,9 +69,12 @@ public class SceneTests : GameTest
     {
         Setup();
         var log = new List<string>();
+        Camera camera = null;
+        Host.SetScreen(2272, 960);
         Host.RegisterScene("Splash", () =>
         {
             var s = Make<SplashUI>();
+            camera = s.uiCamera = Make<Camera>();
             s.m_lornerenLogoObject = new GameObject("Lorneren");
             s.m_lornerenLogoObject.SetActive(false);
             s.m_logo1 = Tween("Logo1", false, null, log);
@@ -80,6 +83,7 @@ public class SceneTests : GameTest
         });
         SceneManager.LoadScene("Splash");
         Host.Run(1.2f);
+        Assert.Equal(new Rect(0.125f, 0f, 0.75f, 1f), camera.rect);
         Assert.Contains("Common.startSession", IgaworksUnityPluginAOS.Calls);
         Assert.True(Singleton<UM_GameServiceManager>.Instance.IsConnected);
         Host.Run(2f);
@@ -188,10 +192,11 @@ public class SceneTests : GameTest
     public void TransitionFadesToMappedSceneAndSavesConnectTime()
     {
         Setup();
-        SceneTransitionManager.Instance.Show(SceneTransitionManager.Scene.Awaken);
+        bool hidden = false;
+        SceneTransitionManager.Instance.Show(SceneTransitionManager.Scene.Awaken, null, () => hidden = true);
         Assert.False(SMUser.TouchEnabled);
         Host.Run(1.2f);
-        Assert.Equal("Factory", ActiveScene());
+        Assert.Equal(("Factory", true), (ActiveScene(), hidden));
         Assert.True(SMUser.TouchEnabled);
         Assert.Equal(0f, SceneTransitionManager.Instance.m_tweenAlpha.tweenFactor);
         Assert.True(PlayerPrefs.HasKey(Config.SAVE_LAST_CONNECT_TIME_KEY));

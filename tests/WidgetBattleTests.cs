@@ -57,20 +57,20 @@ public class WidgetBattleTests : WidgetTest
         Assert.Equal((12, 3), (hits, done));
 
         ui.DefenceAnimation(() => done++);
-        ui.Hit(-1000, DamageFont.Normal, 1, false, unit => dead++, () => guards++);
+        ui.Hit(1000, DamageFont.Normal, 1, false, unit => dead++, () => guards++);
         Assert.Equal((1900L, 0.95f, 1), (ui.unit.CurrentHP, ui.m_hpProgressBar.value, guards));
         var shown = Assert.Single(ui.m_damageUIParent.GetComponentsInChildren<DamageUI>(), d => d.status == DamageUI.Status.Show);
-        Assert.Equal("-100", shown.m_label.text);
+        Assert.Equal("100", shown.m_label.text);
         Host.Run(1.1f);
         Assert.Equal((4, DamageUI.Status.Cache), (done, shown.status));
-        ui.Hit(-1900, DamageFont.Normal, 1, false, unit => dead++);
+        ui.Hit(1900, DamageFont.Normal, 1, false, unit => dead++);
         Assert.Equal((1, 0f), (dead, ui.m_hpProgressBar.value));
         ui.DieAnimation(() => done++);
         Host.Run(1.1f);
         Assert.Equal(5, done);
 
         ui.Show(UnitTable.GetData(1));
-        ui.Hit(-500, DamageFont.Critical, 2, true, unit => dead++);
+        ui.Hit(500, DamageFont.Critical, 2, true, unit => dead++);
         Assert.Equal((2, 500L, 1f, 2010L), (dead, ui.unit.CurrentHP, ui.m_hpProgressBar.value, Wealth.Instance.Gold));
 
         bool spoke = false;
@@ -92,7 +92,7 @@ public class WidgetBattleTests : WidgetTest
         ui.AttackAnimation(null);
         Assert.Equal(1.25f, ui.m_unitSpine.timeScale, 4);
         for (int i = 0; i < 11; i++)
-            ui.Hit(-1, DamageFont.Normal, 1, false, null);
+            ui.Hit(1, DamageFont.Normal, 1, false, null);
         Assert.Equal(11, ui.m_damageUIParent.childCount);
     }
 }

@@ -59,7 +59,7 @@ public class WidgetFactoryTests : WidgetTest
         FactoryScene();
         Assert.Equal(2, Cell(0, 0).WeaponData.id);
         Assert.Equal(13, Cell(1, 5).WeaponData.id);
-        Assert.False(Cell(2, 0).gameObject.activeSelf);
+        Assert.Equal(2, s_factory.m_ListView.transform.childCount);
         Assert.True(Cell(0, 0).m_selectObject.activeInHierarchy);
         Assert.Equal("15~25", s_factory.m_weaponInfoUI.m_attackValueLabel.text);
         Assert.Equal("500 3/3 ", Materials());

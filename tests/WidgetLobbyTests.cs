@@ -151,6 +151,7 @@ public class WidgetLobbyTests : WidgetTest
         Assert.True(ad.m_timerUI.isPlay);
         Assert.Equal("05:00", ad.m_timerUI.m_timerLabel.text);
         ad.onClick();
+        ad.onPress();
         Host.Run(1f);
         Assert.Equal(1, SMUser.Instance.GetBoxCount(4));
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Spine.Unity;
 using UnityEngine;
 using Xunit;
@@ -50,6 +51,10 @@ public class WidgetTests : WidgetTest
         Assert.Equal(new[] { "150%", (character.Attack + 20).ToString(), "1.100", "7%" }, System.Array.ConvertAll(labels, l => l.text));
         status.SelectAwaken(null);
         Assert.Equal("?", labels[1].text);
+        var unawakened = new Character(new Dictionary<string, object> { { "ID", 1L }, { "Awaken", 9L }, { "AttackEnchant", 0L }, { "AttackSpeedEnchant", 0L }, { "HPEnchant", 0L }, { "CriticalDamageEnchant", 0L }, { "CriticalRateEnchant", 0L } });
+        status.Show(unawakened);
+        status.SelectAwaken(AwakenTable.Datas[1]);
+        Assert.Equal((unawakened.Attack + 20).ToString(), labels[1].text);
 
         var unit = Make<SimpleStatusUI>();
         unit.m_hpValueLabel = Label();
@@ -95,7 +100,7 @@ public class WidgetTests : WidgetTest
         result.Show(new PurchaseResult(RewardType.Box, 3, 2));
         Assert.Equal(("epic", "2"), (result.m_boxSpine.initialSkinName, result.m_valueLabel.text));
         result.Show(new PurchaseResult(RewardType.Potion, 2, 5));
-        Assert.Equal(("potion_2", "5"), (result.m_iconSprite.spriteName, result.m_valueLabel.text));
+        Assert.Equal(("potion_2", "5", false), (result.m_iconSprite.spriteName, result.m_valueLabel.text, result.m_boxSpine.gameObject.activeSelf));
     }
 
     [Fact]
@@ -111,6 +116,8 @@ public class WidgetTests : WidgetTest
         }
         items[1].Type = AlignItem.ItemType.Sprite;
         items[1].gameObject.AddComponent<UISprite>().width = 60;
+        items[0].Type = AlignItem.ItemType.Collider;
+        items[0].gameObject.AddComponent<BoxCollider2D>().size = new Vector2(100f, 20f);
         items[2].IsActive = false;
         tools.AlignItems.AddRange(items);
         Host.Step(0.1f);
@@ -129,12 +136,12 @@ public class WidgetTests : WidgetTest
         Host.Step(0.15f);
         anim.Play();
         string frames = sprite.spriteName;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < 5; i++)
         {
             Host.Step(0.15f);
             frames += " " + sprite.spriteName;
         }
-        Assert.Equal("fx_1 fx_2 fx_1 fx_2 idle", frames);
+        Assert.Equal("idle fx_1 fx_2 fx_1 fx_2 idle", frames);
         Assert.False(anim.IsPlaying);
 
         var spine = Make<SkeletonAnimation>();
@@ -145,6 +152,9 @@ public class WidgetTests : WidgetTest
         Assert.Equal((-1f, 1.6f, 1.9f), (size.leftXPos, collider.radius, collider.offset.y));
         size.SetScale(2f);
         Assert.Equal((-2f, 3.2f), (size.leftXPos, collider.radius));
+        size.SetScale(1f, true);
+        size.SetScale(1f, true);
+        Assert.Equal(-2f, collider.offset.x);
 
         var guide = Make<TutorialButtonObject>();
         guide.m_typewriter = Make<Typewriter>();
@@ -168,8 +178,8 @@ public class WidgetTests : WidgetTest
         Host.Step(0.15f);
         anim.Play();
         Host.Step(0.15f);
-        Assert.Equal("b", sprite.spriteName);
-        Host.Step(0.15f);
+        Assert.Equal("a", sprite.spriteName);
+        Host.Run(0.3f, 0.15f);
         Assert.False(anim.IsPlaying || sprite.gameObject.activeSelf);
     }
 
