@@ -1265,6 +1265,7 @@ public class SMUser : Nullable
 	{
 		CommonIndicatorManager.Hide();
         UM_GameServiceManager.OnPlayerConnected -= onConnectedLeaderBoard;
+        UM_GameServiceManager.OnPlayerDisconnected -= gameServiceDisconnected;
         UM_GameServiceManager.Instance.ShowLeaderBoardUI(Config.LEADERBOARD_DPS_RANKING);
 	}
 
@@ -1297,6 +1298,8 @@ public class SMUser : Nullable
 	private void gameServiceDisconnected()
 	{
 		UM_GameServiceManager.OnPlayerDisconnected -= gameServiceDisconnected;
+		UM_GameServiceManager.OnPlayerConnected -= onConnectedLeaderBoard;
+		UM_GameServiceManager.OnPlayerConnected -= submitScoreConnected;
 
 		CommonIndicatorManager.Hide();
 		if (m_submitScoreFinishedCllaback != null)

@@ -251,8 +251,7 @@ public class SettingPopup : PopupUI
             // onSaveConnected removes itself after one call, so each save click adds at most one
             // pending save.
             UM_GameServiceManager.OnPlayerConnected += onSaveConnected;
-            // The disconnect handler is never removed here, so each click that has to connect adds
-            // one more subscription.
+            // The connect and disconnect handlers each remove both when they run.
             UM_GameServiceManager.OnPlayerDisconnected += UM_GameServiceManager_OnPlayerDisconnected;
         }
     }
@@ -276,6 +275,9 @@ public class SettingPopup : PopupUI
 
     void UM_GameServiceManager_OnPlayerDisconnected()
     {
+        UM_GameServiceManager.OnPlayerDisconnected -= UM_GameServiceManager_OnPlayerDisconnected;
+        UM_GameServiceManager.OnPlayerConnected -= onSaveConnected;
+        UM_GameServiceManager.OnPlayerConnected -= onLoadConnected;
         CommonIndicatorManager.Hide();
     }
 
@@ -328,6 +330,7 @@ public class SettingPopup : PopupUI
         CommonIndicatorManager.Hide();
         // The handler unsubscribes first, so a later reconnect cannot repeat the save.
         UM_GameServiceManager.OnPlayerConnected -= onSaveConnected;
+        UM_GameServiceManager.OnPlayerDisconnected -= UM_GameServiceManager_OnPlayerDisconnected;
         SaveData();
     }
 
@@ -357,6 +360,7 @@ public class SettingPopup : PopupUI
     {
         CommonIndicatorManager.Hide();
         UM_GameServiceManager.OnPlayerConnected -= onLoadConnected;
+        UM_GameServiceManager.OnPlayerDisconnected -= UM_GameServiceManager_OnPlayerDisconnected;
         LoadData();
     }
 

@@ -27,8 +27,7 @@ public class ShopLayerUI : RHMonoBehaviour
 
     public void Refresh()
     {
-        // Old cells are only hidden, never reused or removed, and each Refresh instantiates a full
-        // new set, so m_cells grows with every call.
+        // Old cells are hidden, then shown again for the entries before new ones are made.
         for(int i=0; i < m_cells.Count; ++i)
         {
             m_cells[i].Hide();
@@ -72,11 +71,18 @@ public class ShopLayerUI : RHMonoBehaviour
     }
 
     /// <summary>
-    /// Despite the name, this always instantiates a new cell; it returns null when there is no grid
-    /// or prefab.
+    /// A hidden cell if there is one, else a new cell; it returns null when there is no grid or
+    /// prefab.
     /// </summary>
     public AbstractShopCell GetCacheAbstractShopCell()
     {
+        for (int i = 0; i < m_cells.Count; ++i)
+        {
+            if (!m_cells[i].cacheGameObject.activeSelf)
+            {
+                return m_cells[i];
+            }
+        }
         if (m_scrollViewGrid && m_scrollViewGrid.scrollViewItem)
         {
             var go = GameObject.Instantiate(m_scrollViewGrid.scrollViewItem);

@@ -74,8 +74,8 @@ public class WealthUI : UI_Singleton<WealthUI>
 			m_incrementGold += (diffGold * 0.75f) * Time.deltaTime;
 			
 			// The check works for both gains and losses. It ends once the offset reaches the
-			// difference.
-			if ((0 < diffGold) ? (0 < (diffGold - m_incrementGold)) : (diffGold < m_incrementGold))
+			// difference, or once the difference is back to zero.
+			if ((0 < diffGold) ? (0 < (diffGold - m_incrementGold)) : (diffGold < 0 && diffGold < m_incrementGold))
 			{
 				if (m_goldValueLabel)	m_goldValueLabel.text = string.Format("{0}", Mathf.FloorToInt(m_preGold + m_incrementGold));
 			}
@@ -102,7 +102,7 @@ public class WealthUI : UI_Singleton<WealthUI>
 			// Gems follow the same 0.75-per-second count as gold.
 			m_incrementCash += (diffCash * 0.75f) * Time.deltaTime;
 			
-			if ((0 < diffCash) ? (0 < (diffCash - m_incrementCash)) : (diffCash < m_incrementCash))
+			if ((0 < diffCash) ? (0 < (diffCash - m_incrementCash)) : (diffCash < 0 && diffCash < m_incrementCash))
 			{
 				if (m_cashValueLabel)	m_cashValueLabel.text = string.Format("{0}", Mathf.FloorToInt(m_preCash + m_incrementCash));
 			}
