@@ -17,7 +17,7 @@ public class CUIListView : MonoBehaviour
         int count = OnGetItemCount();
         for (int i = 0; i < count; i++)
         {
-            GameObject go = Object.Instantiate(m_rowItem) as GameObject;
+            GameObject go = Object.Instantiate(m_rowItem);
             go.transform.parent = transform;
             go.transform.localScale = Vector3.one;
             go.SetActive(true);

@@ -130,11 +130,11 @@ public class UnitUI : RHMonoBehaviour
 			// while red stays 1. At 0.05s and 0.15s the value is 0.5.
 			if (COLOR_HALF_TIME > m_colorElapsedTime)
 			{
-				value = 1f - (m_colorElapsedTime * 1f / COLOR_HALF_TIME);
+				value = 1f - (m_colorElapsedTime / COLOR_HALF_TIME);
 			}
 			else
 			{
-				value = (m_colorElapsedTime - COLOR_HALF_TIME) * 1f / COLOR_HALF_TIME;	
+				value = (m_colorElapsedTime - COLOR_HALF_TIME) / COLOR_HALF_TIME;	
 			}
 
 			m_unitSpine.skeleton.SetColor(new Color(1f, Mathf.Min(1f, Mathf.Max(0f, value)), Mathf.Min(1f, Mathf.Max(0f, value))));
@@ -516,7 +516,7 @@ public class UnitUI : RHMonoBehaviour
 	
 	private DamageUI createDamageUI()
 	{
-		var go = GameObject.Instantiate(m_damageUIItem) as GameObject;
+		var go = GameObject.Instantiate(m_damageUIItem);
 		go.transform.parent = m_damageUIParent;
 		go.transform.localScale = Vector3.one;
 		

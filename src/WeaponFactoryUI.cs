@@ -127,7 +127,7 @@ public class WeaponFactoryUI : UI_Singleton<WeaponFactoryUI>
     {
         if (m_materialItemObject && m_grid)
         {
-            GameObject go = Object.Instantiate(m_materialItemObject) as GameObject;
+            GameObject go = Object.Instantiate(m_materialItemObject);
             MaterialCell cell = go.GetComponent<MaterialCell>();
             if (cell)
             {

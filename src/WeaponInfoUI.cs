@@ -104,7 +104,7 @@ public class WeaponInfoUI : RHMonoBehaviour
             }
             if (m_abilityValueLabel)
             {
-                m_abilityValueLabel.text = string.Format("[03f496]-[-]");
+                m_abilityValueLabel.text = "[03f496]-[-]";
             }
             if (m_levelLabel)
             {
