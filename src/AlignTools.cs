@@ -212,9 +212,7 @@ public class AlignTools : MonoBehaviour
 		{
 			if (AlignItems[i].IsActive)
 			{
-				var item = AlignItems[i];
-
-                m_activeAlignItems.Add(item);
+                m_activeAlignItems.Add(AlignItems[i]);
 			}
 		}
 

@@ -516,7 +516,6 @@ public class SMUser : Nullable
 				}
 
 				List<PurchaseResult> rewards = new List<PurchaseResult>();
-				WeaponData highWeaponData = WeaponTable.GetData(InventoryManager.Instance.HighWeaponID);
 				// Every drawn reward is shown in the popup, but only potion and item rewards are
 				// granted here.
 				foreach (KeyValuePair<int, int> pair in results)

@@ -346,7 +346,7 @@ public class SettingPopup : PopupUI
             if (isSuccess)
             {
                 var popupData = new CommonMessagePopupData("Notice", LangPack.Get("DataBackup_Success"), UIWidget.Pivot.Center);
-                PopupUI data1 = PopupUI.ShowPopup(PopupType.CommonMessagePopup, popupData, null, null);
+                PopupUI.ShowPopup(PopupType.CommonMessagePopup, popupData, null, null);
             }
             else
             {
@@ -406,11 +406,11 @@ public class SettingPopup : PopupUI
     {
         Debug.Log("onClickCoupon");
 
-        var popup = PopupUI.ShowPopup(PopupType.CouponPopup, null, null, null);
+        PopupUI.ShowPopup(PopupType.CouponPopup, null, null, null);
     }
 
     public void onClickHelp()
     {
-        var popup = PopupUI.ShowPopup(PopupType.HelpBookPopup, null, null, null);
+        PopupUI.ShowPopup(PopupType.HelpBookPopup, null, null, null);
     }
 }

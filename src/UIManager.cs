@@ -61,15 +61,13 @@ public class UIManager : UI_Singleton<UIManager>
             // used for every camera so they all line up.
             if (((float)Screen.width / (float)Screen.height) < (ManualWidth / ManualHeight))
             {
-                var tmp = Mathf.RoundToInt(Screen.width * (ManualHeight / ManualWidth) / Screen.height * 1000f) / 1000f;
-                realH = tmp;
+                realH = Mathf.RoundToInt(Screen.width * (ManualHeight / ManualWidth) / Screen.height * 1000f) / 1000f;
 
                 realy = (1f - realH) / 2;
             }
             else
             {
-                var tmp = Mathf.RoundToInt(Screen.height * (ManualWidth / ManualHeight) / Screen.width * 1000f) / 1000f;
-                realW = tmp;
+                realW = Mathf.RoundToInt(Screen.height * (ManualWidth / ManualHeight) / Screen.width * 1000f) / 1000f;
                 realx = (1f - realW) / 2;
             }
 

@@ -80,8 +80,7 @@ public class Weapon : InventoryObject
 
     public Weapon Clone()
     {
-        Weapon weapon = new Weapon(this.WeaponData, this.Key, this.Skills, this.Enchant, this.m_attack);
-        return weapon;
+        return new Weapon(this.WeaponData, this.Key, this.Skills, this.Enchant, this.m_attack);
     }
 
     #region overrides
