@@ -3,12 +3,12 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A potion kind the player holds: how many, whether one is running and for how many seconds
-/// more (elapsedTime, counted down by its button), and whether it is re-used automatically.
+/// more (remainTime, counted down by its button), and whether it is re-used automatically.
 /// Every change is saved through PotionManager, so a running potion resumes after a restart.
 /// </summary>
 public class Potion : Nullable
 {
-    private float m_elapsedTime = 0f;
+    private float m_remainTime = 0f;
 
     public PotionData Data { get; private set; }
     public int count { get; private set; }
@@ -19,13 +19,13 @@ public class Potion : Nullable
     /// Seconds left of the running potion. Saved each time its whole seconds change, so a restart
     /// loses less than a second of it.
     /// </summary>
-    public float elapsedTime
+    public float remainTime
     {
-        get { return m_elapsedTime; }
+        get { return m_remainTime; }
         set
         {
-            bool changed = (long)m_elapsedTime != (long)value;
-            m_elapsedTime = value;
+            bool changed = (long)m_remainTime != (long)value;
+            m_remainTime = value;
             if (changed)
             {
                 PotionManager.Instance.SavePotion();
@@ -47,7 +47,7 @@ public class Potion : Nullable
         count = (int)(long)dict["Count"];
         isUse = 1 == (long)dict["IsUse"];
         auto = 1 == (long)dict["Auto"];
-        m_elapsedTime = Convert.ToSingle(dict["ElapsedTime"]);
+        m_remainTime = Convert.ToSingle(dict["ElapsedTime"]);
     }
 
     public Dictionary<string, object> GetSaveData()
@@ -57,7 +57,7 @@ public class Potion : Nullable
         dict.Add("Count", count);
         dict.Add("IsUse", isUse ? 1 : 0);
         dict.Add("Auto", auto ? 1 : 0);
-        dict.Add("ElapsedTime", m_elapsedTime);
+        dict.Add("ElapsedTime", m_remainTime);
         return dict;
     }
 
@@ -80,7 +80,7 @@ public class Potion : Nullable
 
         count--;
         isUse = true;
-        m_elapsedTime = Data.Duration;
+        m_remainTime = Data.Duration;
         PotionManager.Instance.ChangePotion(Data.id);
         return true;
     }
@@ -88,7 +88,7 @@ public class Potion : Nullable
     public void End()
     {
         isUse = false;
-        m_elapsedTime = 0f;
+        m_remainTime = 0f;
         PotionManager.Instance.ChangePotion(Data.id);
     }
 

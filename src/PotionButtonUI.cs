@@ -27,7 +27,7 @@ public class PotionButtonUI : MonoBehaviour
             }
             // Only a potion still running from before gets its timer resumed; a fresh or finished
             // one shows no countdown.
-            if (0 < m_item.elapsedTime)
+            if (0 < m_item.remainTime)
             {
                 if (m_timerUI)
                 {
@@ -46,8 +46,8 @@ public class PotionButtonUI : MonoBehaviour
     /// </summary>
     private long TimeDelegate(float dt)
     {
-        m_item.elapsedTime -= dt;
-        return (long)m_item.elapsedTime;
+        m_item.remainTime -= dt;
+        return (long)m_item.remainTime;
     }
 
     //언어변경
@@ -82,7 +82,7 @@ public class PotionButtonUI : MonoBehaviour
             {
                 // Backs up the timer's finished callback, so a potion can end here even without a
                 // TimerUI.
-                if (m_item.elapsedTime <= 0.0f)
+                if (m_item.remainTime <= 0.0f)
                 {
                     endPotion();
                 }

@@ -286,27 +286,27 @@ public class SettingPopup : PopupUI
         Debug.Log("onClickServiceCenter");
         // Language codes sent to the FAQ page: Korean 1, Japanese 3, Simplified Chinese 4,
         // Traditional Chinese 5, and 2 for every other language.
-        int langType = 2;
+        int languageSeq = 2;
         switch (LangPack.langType)
         {
             case LangPack.LangType.KOR:
-                langType = 1;
+                languageSeq = 1;
                 break;
             case LangPack.LangType.JPN:
-                langType = 3;
+                languageSeq = 3;
                 break;
             case LangPack.LangType.CHI_S:
-                langType = 4;
+                languageSeq = 4;
                 break;
             case LangPack.LangType.CHI_T:
-                langType = 5;
+                languageSeq = 5;
                 break;
             default:
-                langType = 2;
+                languageSeq = 2;
                 break;
         }
 
-        var url = string.Format("http://cs2.example/faq/retrieveListFaq.do?gameSeq=48&languageSeq={0}", langType);
+        var url = string.Format("http://cs2.example/faq/retrieveListFaq.do?gameSeq=48&languageSeq={0}", languageSeq);
         Application.OpenURL(url);
     }
 

@@ -36,7 +36,7 @@ public class ProfileTests : GameTest
         Assert.Equal(4, ItemManager.Instance.GetItemCount(2));
         Assert.Equal(3, InventoryManager.Instance.GetMaterialCount(1));
         Potion potion = PotionManager.Instance.GetPotion(1);
-        Assert.True(potion.isUse && potion.count == 9 && potion.elapsedTime == 60);
+        Assert.True(potion.isUse && potion.count == 9 && potion.remainTime == 60);
         Assert.Equal(first.Key, user.EquipCharacter.equipWeapon.Key);
         Assert.Equal(second.Attack, QuickSlotManager.Instance.GetSlot(1).Attack);
         Assert.Equal(1, user.GetBoxCount(2));

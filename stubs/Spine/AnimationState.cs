@@ -157,7 +157,7 @@ namespace Spine
 
             TrackEntry next = entry.next;
             bool switchToNext = next != null && entry.TrackTime >= next.Delay;
-            QueueEvents(entry, from, switchToNext ? next.Delay : entry.TrackTime);
+            FireEvents(entry, from, switchToNext ? next.Delay : entry.TrackTime);
 
             // A handler may have replaced the entry or its queue meanwhile.
             if (switchToNext && entry.next == next && GetCurrent(entry.TrackIndex) == entry)
@@ -185,7 +185,7 @@ namespace Spine
         /// Fires the events keyed in (from, to] of the entry's track time, and Complete at the end of
         /// each loop, or once at the end of an animation that does not loop.
         /// </summary>
-        void QueueEvents(TrackEntry entry, float from, float to)
+        void FireEvents(TrackEntry entry, float from, float to)
         {
             List<Spine.Event> events = entry.Animation.events;
             float duration = entry.Animation.duration;
