@@ -193,9 +193,9 @@ public class PotionButtonUI : MonoBehaviour
         PopupUI.ShowPopup(PopupType.ShopInducePopup, shopInducePopupData, () =>
         {
             ShopPopupData shopPopupData = new ShopPopupData(ShopPopup.ShopTabMenu.Item);
-            PopupUI p = SMUser.Instance.ShowShopPopup(shopPopupData);
+            PopupUI popup = SMUser.Instance.ShowShopPopup(shopPopupData);
             // When the shop closes, the count is refreshed to pick up any potions bought.
-            p.onDestoryCallback = () =>
+            popup.onDestoryCallback = () =>
             {
                 Refresh();
                 SMUser.Instance.DestoryShopPopup();

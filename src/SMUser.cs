@@ -1329,10 +1329,10 @@ public class SMUser : Nullable
 
 		if (res.IsSucceeded)
 		{
-			UM_Score s = res.Leaderboard.GetCurrentPlayerScore (UM_TimeSpan.ALL_TIME, UM_CollectionType.PUBLIC);
-			if (s != null)
+			UM_Score score = res.Leaderboard.GetCurrentPlayerScore (UM_TimeSpan.ALL_TIME, UM_CollectionType.PUBLIC);
+			if (score != null)
 			{
-				Debug.Log ("Score submitted, new player high score: " + s.LongScore);
+				Debug.Log ("Score submitted, new player high score: " + score.LongScore);
 			}
 		}
 		else 

@@ -118,8 +118,8 @@ public class ShopInfoPopup : PopupUI
     {
         if (m_grid && m_grid.scrollViewItem)
         {
-            GameObject Obj = GameObject.Instantiate(m_grid.scrollViewItem);
-            ShopInfoCell InfoCell = Obj.GetComponent<ShopInfoCell>();
+            GameObject go = GameObject.Instantiate(m_grid.scrollViewItem);
+            ShopInfoCell InfoCell = go.GetComponent<ShopInfoCell>();
             if (InfoCell)
             {
                 // The cell is parented under the grid and its scale reset to 1, so it does not

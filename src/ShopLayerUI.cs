@@ -33,27 +33,27 @@ public class ShopLayerUI : RHMonoBehaviour
             m_cells[i].Hide();
         }
 
-        var l = ShopTable.GetData(type);
+        var list = ShopTable.GetData(type);
 
         // Ascending Index order; this sorts the list returned by ShopTable in place.
-        l.Sort((xx, yy) =>
+        list.Sort((x, y) =>
         {
-            if(xx.Index > yy.Index)
+            if(x.Index > y.Index)
             {
                 return 1;
             }
-            else if (xx.Index < yy.Index)
+            else if (x.Index < y.Index)
             {
                 return -1;
             }
             return 0;
         });
-        for (int i=0; i < l.Count; ++i)
+        for (int i=0; i < list.Count; ++i)
         {
             var item = GetCacheAbstractShopCell();
             if (item)
             {
-                item.Show(m_popup, l[i], this);
+                item.Show(m_popup, list[i], this);
             }
         }
         if (m_scrollViewGrid)

@@ -102,13 +102,13 @@ public class ShopPopup : PopupUI
         }
     }
 
-    public void PlayLoopSound(string s)
+    public void PlayLoopSound(string soundName)
     {
         // Only one loop sound plays at a time; calls made while one is playing are ignored until
         // StopLoopSound.
         if (!isPlayLoopSound)
         {
-            m_loopSound = s;
+            m_loopSound = soundName;
             isPlayLoopSound = true;
             SoundManager.instance.PlaySound(SoundManager.SoundType.effect, m_loopSound, true);
         }

@@ -8,7 +8,7 @@ public class SpeechBubbleUI : RHMonoBehaviour
 {
     public UILabel m_label = null;
     public Typewriter m_typewriter = null;
-    public void Show(string t, Action finishedCallback)
+    public void Show(string text, Action finishedCallback)
     {
         cacheGameObject.SetActive(true);
 
@@ -17,7 +17,7 @@ public class SpeechBubbleUI : RHMonoBehaviour
             // Reset first so a bubble shown again starts from empty instead of continuing the
             // previous text.
             m_typewriter.Reset();
-            m_typewriter.Show(t, finishedCallback);
+            m_typewriter.Show(text, finishedCallback);
         }
     }
 

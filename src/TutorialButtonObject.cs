@@ -15,11 +15,11 @@ public class TutorialButtonObject : RHMonoBehaviour
     /// <summary>
     /// Does nothing without a typewriter, and in that case finishedCallback never runs.
     /// </summary>
-    public void Show(string s, System.Action finishedCallback)
+    public void Show(string text, System.Action finishedCallback)
     {
         if (m_typewriter)
         {
-            m_typewriter.Show(s, delegate () {
+            m_typewriter.Show(text, delegate () {
                 Finish();
                 if (finishedCallback != null)
                 {

@@ -28,8 +28,8 @@ public class TutorialManager : DH_Singleton<TutorialManager>
         // up here so the player cannot get stuck.
         if (TutorialID == 3)
         {
-            var p = PotionManager.Instance.GetPotion(1);
-            if (p && p.count <= 0)
+            var potion = PotionManager.Instance.GetPotion(1);
+            if (potion && potion.count <= 0)
             {
                 PotionManager.Instance.AddPotion(1, 1);
             }

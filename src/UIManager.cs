@@ -196,9 +196,9 @@ public class UIManager : UI_Singleton<UIManager>
 				// instead of logging out.
 				if(DateTime.MinValue != serverTime)
 				{
-					TimeSpan tmp = serverTime - SMUser.Instance.LastConnectTime;
+					TimeSpan awayTime = serverTime - SMUser.Instance.LastConnectTime;
 					// More than 5 minutes away returns the player to Title and logs them out.
-					if(DEFAULT_OFFLINE_TIME_MIN < tmp.TotalMinutes)
+					if(DEFAULT_OFFLINE_TIME_MIN < awayTime.TotalMinutes)
 					{
 						SceneManager.LoadScene ("Title");
 						SMUser.IsLogin = false;

@@ -238,9 +238,9 @@ public class UnitUI : RHMonoBehaviour
 		}
 	}
 	
-	public void SetMode(Mode st)
+	public void SetMode(Mode mode)
 	{
-		m_mode = st;
+		m_mode = mode;
 	}
 	
 	public void IdleAnimation()
