@@ -81,7 +81,7 @@ public class Achievement : Nullable
 		// above it.
 		if( Data.Goals.Length > level && prev < Data.Goals[level] && value >= Data.Goals[level]) {
 			status = Status.Complete;
-			(UI_Singleton<BadgeManager>.Instance).UpdateAchievement();
+			UI_Singleton<BadgeManager>.Instance.UpdateAchievement();
 		}
 	}
 

@@ -27,7 +27,7 @@ public class ShopPackageCell : AbstractShopCell
 		base._SetLayout();
 		if (Data) {
 			if (m_infoObject) {
-				m_infoObject.SetActive((Data.rewardTypes != null && 1 < Data.rewardTypes.Length));
+				m_infoObject.SetActive(Data.rewardTypes != null && 1 < Data.rewardTypes.Length);
 			}
 			if (m_countObject) {
 				m_countObject.SetActive(Data.extraType != ShopData.ExtraType.None);
@@ -92,7 +92,7 @@ public class ShopPackageCell : AbstractShopCell
 
 		Debug.Log("Shop Package Cell Click");
 		if (Data) {
-			if ((Data.rewardTypes != null && 1 < Data.rewardTypes.Length)) {
+			if (Data.rewardTypes != null && 1 < Data.rewardTypes.Length) {
 				ShopInfoPopupData data = new ShopInfoPopupData(Data, ()=>
 					{
 						if(m_layerUI){

@@ -51,7 +51,7 @@ public class SimpleCharacterUI : MonoBehaviour
             {
                 // Aura is shown only for names longer than one character, so an empty or
                 // one-character value hides it.
-                m_auraSpine.gameObject.SetActive((1 < awakenData.Aura.Length));
+                m_auraSpine.gameObject.SetActive(1 < awakenData.Aura.Length);
                 if (1 < awakenData.Aura.Length)
                 {
                     m_auraSpine.initialSkinName = awakenData.Aura;
