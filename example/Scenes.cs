@@ -1,5 +1,5 @@
-// What the editor would have made: the scenes the game loads and the prefabs whose children a job
-// needs, with the objects that carry the game's scripts and their fields wired.
+// What the editor would have made: the scenes the game loads and the prefabs whose children the game
+// fills, with the objects that carry the game's scripts and their fields wired.
 using System;
 using System.Linq;
 using System.Reflection;

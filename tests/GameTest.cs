@@ -36,7 +36,7 @@ public abstract class GameTest
     }
 
     /// <summary>
-    /// Logs in and loads the lobby, where most jobs start.
+    /// Logs in and loads the lobby, where most tests start.
     /// </summary>
     protected static void Lobby()
     {
