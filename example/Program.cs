@@ -192,8 +192,8 @@ static class Program
 
     static void Lobby(string step)
     {
-        var w = Find<WealthUI>();
-        Say(step + ": gold " + Text(w.m_goldValueLabel) + "  diamonds " + Text(w.m_cashValueLabel) + "  tickets " + Text(w.m_towerTicketLabel)
+        var wealth = Find<WealthUI>();
+        Say(step + ": gold " + Text(wealth.m_goldValueLabel) + "  diamonds " + Text(wealth.m_cashValueLabel) + "  tickets " + Text(wealth.m_towerTicketLabel)
             + "  potions " + string.Join("/", Find<PotionsUI>().m_buttons.Select(b => Text(b.m_valueLabel) + (b.m_timerUI.isPlay ? " (" + Text(b.m_timerUI.m_timerLabel) + ")" : "")))
             + "  boxes " + string.Join("/", Find<ThumbnailBoxUI>().m_cells.Select(c => Text(c.m_countLabel)))
             + "  popups: " + Popups());

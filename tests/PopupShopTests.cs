@@ -4,7 +4,7 @@ using Xunit;
 
 public class PopupShopTests : PopupTest
 {
-    static readonly Type[] s_cells = { typeof(ShopItemCell), typeof(ShopGoldCell), typeof(ShopDiaCell), typeof(ShopPackageCell) };
+    static readonly Type[] s_cellTypes = { typeof(ShopItemCell), typeof(ShopGoldCell), typeof(ShopDiaCell), typeof(ShopPackageCell) };
 
     static dhUIButton Button(Component parent)
     {
@@ -19,7 +19,7 @@ public class PopupShopTests : PopupTest
         var layer = Child<ShopLayerUI>(shop);
         layer.type = (ShopData.Type)(tab + 1);
         layer.m_scrollViewGrid = Child<ScrollViewGrid>(layer);
-        var cell = (AbstractShopCell)new GameObject("Cell").AddComponent(s_cells[tab]);
+        var cell = (AbstractShopCell)new GameObject("Cell").AddComponent(s_cellTypes[tab]);
         cell.m_nameLabel = Child<UILabel>(cell);
         cell.m_button = Button(cell);
         if (cell is ShopItemCell item)

@@ -14,13 +14,13 @@ public class SceneTests : GameTest
         if (parent)
             go.transform.parent = parent.transform;
         go.SetActive(active);
-        var t = go.AddComponent<TweenAlpha>();
-        t.from = 0f;
-        t.to = 1f;
-        t.duration = 0.5f;
+        var tween = go.AddComponent<TweenAlpha>();
+        tween.from = 0f;
+        tween.to = 1f;
+        tween.duration = 0.5f;
         if (log != null)
-            t.AddOnFinished(() => log.Add(name + ":" + t.tweenFactor));
-        return t;
+            tween.AddOnFinished(() => log.Add(name + ":" + tween.tweenFactor));
+        return tween;
     }
 
     // The scene fade prefab (with a wind spine when given its skeleton) and the scenes the game loads next, empty.
@@ -29,19 +29,19 @@ public class SceneTests : GameTest
         IgaworksUnityPluginAOS.Calls.Clear();
         Host.RegisterPrefab("SM/SceneTransitionManager", () =>
         {
-            var m = new GameObject().AddComponent<SceneTransitionManager>();
-            m.m_tweenAlpha = Tween("Fade", true, m.gameObject);
-            m.m_tweenAlpha.enabled = false;
+            var manager = new GameObject().AddComponent<SceneTransitionManager>();
+            manager.m_tweenAlpha = Tween("Fade", true, manager.gameObject);
+            manager.m_tweenAlpha.enabled = false;
             if (wind != null)
             {
-                m.m_windSpine = Child<SkeletonAnimation>(m);
-                m.m_windSpine.skeletonDataAsset = wind;
-                m.m_windSpine.gameObject.SetActive(false);
+                manager.m_windSpine = Child<SkeletonAnimation>(manager);
+                manager.m_windSpine.skeletonDataAsset = wind;
+                manager.m_windSpine.gameObject.SetActive(false);
             }
-            return m.gameObject;
+            return manager.gameObject;
         });
-        foreach (string s in new[] { "Title", "Lobby", "Prologue", "Factory" })
-            Host.RegisterScene(s, () => { });
+        foreach (string scene in new[] { "Title", "Lobby", "Prologue", "Factory" })
+            Host.RegisterScene(scene, () => { });
     }
 
     // Title as the scene holds it: the background fade shows the logo, the logo's fade lets taps through.
@@ -73,13 +73,13 @@ public class SceneTests : GameTest
         Host.SetScreen(2272, 960);
         Host.RegisterScene("Splash", () =>
         {
-            var s = Make<SplashUI>();
-            camera = s.uiCamera = Make<Camera>();
-            s.m_lornerenLogoObject = new GameObject("Lorneren");
-            s.m_lornerenLogoObject.SetActive(false);
-            s.m_logo1 = Tween("Logo1", false, null, log);
-            s.m_logo2 = Tween("Logo2", true, s.m_lornerenLogoObject, log);
-            s.m_logo2BG = Tween("Logo2BG", true, s.m_lornerenLogoObject);
+            var splash = Make<SplashUI>();
+            camera = splash.uiCamera = Make<Camera>();
+            splash.m_lornerenLogoObject = new GameObject("Lorneren");
+            splash.m_lornerenLogoObject.SetActive(false);
+            splash.m_logo1 = Tween("Logo1", false, null, log);
+            splash.m_logo2 = Tween("Logo2", true, splash.m_lornerenLogoObject, log);
+            splash.m_logo2BG = Tween("Logo2BG", true, splash.m_lornerenLogoObject);
         });
         SceneManager.LoadScene("Splash");
         Host.Run(1.2f);
@@ -161,24 +161,24 @@ public class SceneTests : GameTest
         SoundManager.instance.PlayBgm(SoundManager.SoundType.bgm, "bgm_title", 1f);
         LoadScene("Prologue", () =>
         {
-            var p = Make<PrologueUI>();
-            p.m_layers = new PrologueLayer[2];
+            var prologue = Make<PrologueUI>();
+            prologue.m_layers = new PrologueLayer[2];
             for (int i = 0; i < 2; i++)
             {
-                TweenAlpha t = Tween("Layer" + i, false, null, log);
-                t.enabled = false;
-                p.m_layers[i] = t.gameObject.AddComponent<PrologueLayer>();
-                p.m_layers[i].Index = i + 1;
-                p.m_layers[i].m_tween = t;
+                TweenAlpha tween = Tween("Layer" + i, false, null, log);
+                tween.enabled = false;
+                prologue.m_layers[i] = tween.gameObject.AddComponent<PrologueLayer>();
+                prologue.m_layers[i].Index = i + 1;
+                prologue.m_layers[i].m_tween = tween;
             }
             var last = new GameObject("Last").AddComponent<UISprite>().gameObject.AddComponent<TweenHeight>();
             last.enabled = false;
             last.AddOnFinished(() => log.Add("Last"));
-            last.AddOnFinished(p.FinishedTweenHeight);
-            p.m_lastTweenHeight = new[] { last };
-            p.m_fadeOutSound = p.gameObject.AddComponent<FadeOutSound>();
-            p.m_logoTweenAlpha = Tween("Logo", false, null, log);
-            p.m_logoTweenAlpha.AddOnFinished(p.FinishedLogoTweenAlpha);
+            last.AddOnFinished(prologue.FinishedTweenHeight);
+            prologue.m_lastTweenHeight = new[] { last };
+            prologue.m_fadeOutSound = prologue.gameObject.AddComponent<FadeOutSound>();
+            prologue.m_logoTweenAlpha = Tween("Logo", false, null, log);
+            prologue.m_logoTweenAlpha.AddOnFinished(prologue.FinishedLogoTweenAlpha);
         });
         Host.Run(5.5f);
         Assert.Equal(new[] { "Layer0:1", "Layer0:0", "Layer1:1", "Last", "Logo:1" }, log);

@@ -18,8 +18,8 @@ public class WidgetFactoryTests : WidgetTest
             ui.m_ListView = Make<CUIListView>();
             var row = Make<InventoryRowCell>();
             row.gameObject.SetActive(false);
-            row.m_cells = new InventoryCell[6];
-            for (int i = 0; i < 6; i++)
+            row.m_cells = new InventoryCell[WeaponFactoryUI.DEFAULT_COL];
+            for (int i = 0; i < WeaponFactoryUI.DEFAULT_COL; i++)
             {
                 row.m_cells[i] = Child<InventoryCell>(row);
                 row.m_cells[i].m_selectObject = Child<UISprite>(row.m_cells[i]).gameObject;
